@@ -264,7 +264,7 @@ public class RenderManage : IGameReStart
 	/// <param name="FlyFrame"></param>
 	/// <returns></returns>
 	public RenderLight ShowUILightObject(UInt16 LightID, byte LoopType, GameObject Parent, Vector3 TargetPos,
-	                                     Vector3 StartPos, int FlyFrame) {
+	                                     Vector3 StartPos, int FlyFrame = 0) {
 		if (LightID == 0) {
 			return null;
 		}
