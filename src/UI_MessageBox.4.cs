@@ -573,16 +573,16 @@ public partial class UI_MessageBox : UIBase
 		for (int j = 0; j < this._treasure.Length; j++)
 		{
 			GameObject gameObject = UnityEngine.Object.Instantiate(this.TScale_TreasureObj.gameObject) as GameObject;
-			Transform transform = gameObject.transform.FindChild(this.Name_Sprite_Treasure);
-			Transform transform2 = gameObject.transform.FindChild(this.Name_Lbl_Treasure);
-			Transform transform3 = gameObject.transform.FindChild(this.Name_Sprite_EQBG);
-			Transform transform4 = gameObject.transform.FindChild(this.Name_Sprite_EQBG2);
-			Transform transform5 = gameObject.transform.FindChild(this.Name_Sprite_EQBG3);
-			Transform transform6 = gameObject.transform.FindChild(this.Name_Sprite_Star1);
-			Transform transform7 = gameObject.transform.FindChild(this.Name_Sprite_Star2);
-			Transform transform8 = gameObject.transform.FindChild(this.Name_Sprite_Star3);
-			Transform transform9 = gameObject.transform.FindChild(this.Name_Sprite_Army1);
-			Transform transform10 = gameObject.transform.FindChild(this.Name_Sprite_Army2);
+			Transform transform = gameObject.transform.FindChild(Name_Sprite_Treasure);
+			Transform transform2 = gameObject.transform.FindChild(Name_Lbl_Treasure);
+			Transform transform3 = gameObject.transform.FindChild(Name_Sprite_EQBG);
+			Transform transform4 = gameObject.transform.FindChild(Name_Sprite_EQBG2);
+			Transform transform5 = gameObject.transform.FindChild(Name_Sprite_EQBG3);
+			Transform transform6 = gameObject.transform.FindChild(Name_Sprite_Star1);
+			Transform transform7 = gameObject.transform.FindChild(Name_Sprite_Star2);
+			Transform transform8 = gameObject.transform.FindChild(Name_Sprite_Star3);
+			Transform transform9 = gameObject.transform.FindChild(Name_Sprite_Army1);
+			Transform transform10 = gameObject.transform.FindChild(Name_Sprite_Army2);
 			this.TreasureAry[j].TScaleObj = gameObject.GetComponent<TweenScale>();
 			this.TreasureAry[j].TScaleObj.playSpeed = 1f;
 			this.TreasureAry[j].Texture = transform.GetComponent<UISprite>();
@@ -618,7 +618,7 @@ public partial class UI_MessageBox : UIBase
 			this.TreasureAry[j].GeneralClass = transform20.GetComponent<UISprite>();
 			Transform transform21 = transform11.FindChild(this.Sprite_GachaGeneralName.name);
 			this.TreasureAry[j].GeneralNameICON = transform21.GetComponent<UISprite>();
-			Transform transform22 = gameObject.transform.FindChild(this.Name_GachaCoin);
+			Transform transform22 = gameObject.transform.FindChild(Name_GachaCoin);
 			this.TreasureAry[j].CoinObj = transform22.gameObject;
 			this.TreasureAry[j].Coin_Script = this.TreasureAry[j].CoinObj.GetComponent<UI_CoinPrefab>();
 			this.TreasureAry[j].TScaleObj.enabled = false;

@@ -1,0 +1,6 @@
+public enum EGameStatus
+{
+    Main,
+    VisitCity,
+    ReStartGame,
+}

@@ -1,0 +1,4 @@
+public interface IGameReStart
+{
+    void GameReStart();
+}

@@ -1,0 +1,6 @@
+public enum MsgBox_TreasureTypes
+{
+    None,
+    Gacha,
+    Explore
+}

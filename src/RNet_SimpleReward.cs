@@ -1,0 +1,6 @@
+public struct RNet_SimpleReward
+{
+    public ushort[] ItemID;
+    public byte[] ItemNum;
+    public int Food, Stone, Gold;
+}

@@ -1,0 +1,6 @@
+public interface RenderInterface
+{
+    void Update();
+    int Depth { get; set; }
+    float ViewPosition { get; }
+}

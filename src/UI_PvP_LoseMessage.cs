@@ -1,0 +1,5 @@
+// The PvP defeat message; GetPvPMessagefirst marks it shown once since entering the city.
+public class UI_PvP_LoseMessage : UIBase
+{
+    public static bool GetPvPMessagefirst;
+}

@@ -1,0 +1,11 @@
+// Recovering lost troops for gold.
+public class UI_RecoverTroop : UIBase
+{
+    public int RecoverTroopNum;
+    public int GoldPerTroop;
+
+    public int RecoverTroopNeedGold()
+    {
+        return this.RecoverTroopNum * this.GoldPerTroop;
+    }
+}

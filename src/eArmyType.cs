@@ -1,0 +1,5 @@
+// Troop kinds of units (Npc.csv ArmyType).
+public enum eArmyType : byte
+{
+    BUILD = 2,
+}

@@ -1,0 +1,5 @@
+public enum eLoginType
+{
+    LoginType_Kakao,
+    LoginType_Guest,
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Collections.Generic;
+
+public class rEquipmentInfo
+{
+    // Equipment counts by item ID, capped at 255.
+    public Dictionary<ushort, byte> Quant = new Dictionary<ushort, byte>();
+
+    public void AddEquipment(ushort id, byte num)
+    {
+        byte had;
+        this.Quant.TryGetValue(id, out had);
+        this.Quant[id] = (byte)Math.Min(had + num, byte.MaxValue);
+    }
+}

@@ -1,0 +1,124 @@
+// Stands in for the Kakao service's account store: one account, its friends and game messages, read from a JSON settings file.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+public class KakaoSentMessage
+{
+    public string kind, receiverId, templateId, gameMessage, imagePath;
+    public int heart;
+    public byte[] data;
+    public Dictionary<string, string> metaInfo, extras;
+    public long sentAt;
+}
+
+public static class KakaoSettings
+{
+    // A refused send: -14 the receiver is no friend of the account, -17 the receiver blocks messages; a friend's sendError gives its own status first.
+    internal const string Unknown = "-14", Blocked = "-17", NoToken = "-401", NoAccount = "-101", NoMessage = "-2";
+    public static readonly List<KakaoSentMessage> SentMessages = new List<KakaoSentMessage>();
+    private static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
+    private static Data data;
+
+    internal class Contact : KakaoFriends.Friend
+    {
+        public bool app;
+        public string sendError;
+    }
+
+    internal class Data
+    {
+        public string accessToken;
+        public long tokenExpiresAt;
+        public KakaoLocalUser self;
+        public KakaoGameUserInfo gameUser = new KakaoGameUserInfo();
+        public List<Contact> friends = new List<Contact>();
+        public KakaoGameInfo gameInfo = new KakaoGameInfo();
+        public List<KakaoGameMessages.GameMessage> gameMessages = new List<KakaoGameMessages.GameMessage>();
+    }
+
+    public static string FilePath
+    {
+        get { return Environment.GetEnvironmentVariable("KAKAO_SETTINGS") ?? Path.Combine(AppContext.BaseDirectory, "stubs", "Kakao", "kakao.json"); }
+    }
+
+    internal static Data S
+    {
+        get
+        {
+            if (data == null)
+            {
+                Load();
+            }
+            return data;
+        }
+    }
+
+    internal static long Now
+    {
+        get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+    }
+
+    internal static bool SignedIn
+    {
+        get { return S.self != null && !string.IsNullOrEmpty(S.accessToken) && (S.tokenExpiresAt == 0 || S.tokenExpiresAt > Now); }
+    }
+
+    // Reads the settings file again; token, account, sent messages and loaded lists start over.
+    public static void Load()
+    {
+        data = JsonSerializer.Deserialize<Data>(File.ReadAllText(FilePath), Options);
+        foreach (KakaoGameMessages.GameMessage m in data.gameMessages)
+        {
+            // sentAt is Unix seconds; zero or less counts back from now, so a message can stay recent.
+            if (m.sentAt <= 0)
+            {
+                m.sentAt += Now;
+            }
+        }
+        SentMessages.Clear();
+        Clear();
+    }
+
+    internal static void Clear()
+    {
+        KakaoLocalUser.Instance = new KakaoLocalUser();
+        KakaoFriends.Instance = new KakaoFriends();
+        KakaoGameUserInfo.Instance = new KakaoGameUserInfo();
+        KakaoGameFriends.Instance = new KakaoGameFriends();
+        KakaoGameMessages.Instance = new KakaoGameMessages();
+    }
+
+    internal static T Copy<T>(object o)
+    {
+        return JsonSerializer.Deserialize<T>(JsonSerializer.Serialize(o, o.GetType(), Options), Options);
+    }
+
+    // Runs work when signed in (or when no token is needed); a null status answers complete, any other the error.
+    internal static void Answer(KakaoResponseHandler.CompleteDelegate c, KakaoResponseHandler.ErrorDelegate e, Func<string> work, bool needToken = true)
+    {
+        string status = needToken && !SignedIn ? NoToken : work();
+        if (status == null)
+        {
+            c?.Invoke();
+        }
+        else
+        {
+            e?.Invoke(status, Text(status));
+        }
+    }
+
+    private static string Text(string status)
+    {
+        switch (status)
+        {
+        case Unknown: return "The receiver is not a friend of this account.";
+        case Blocked: return "The receiver blocks messages.";
+        case NoToken: return "Not signed in, or the access token has expired.";
+        case NoAccount: return "No Kakao account on this device.";
+        case NoMessage: return "No such game message.";
+        default: return "The message could not be sent (" + status + ").";
+        }
+    }
+}
