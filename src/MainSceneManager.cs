@@ -270,12 +270,12 @@ public class MainSceneManager : IGameReStart
 
                 var NeedUpdate = false;
 
-                for (int i = 0; i < OldSkillLaunchData.Length; i++)
+                for (int i = 0; i < OldSkillLaunchData.Length && i < _SkillLaunchData.Length; i++)
                 {
                     if (OldSkillLaunchData[i].ID == _SkillLaunchData[i].ID) continue;
                     NeedUpdate = true;
                 }
-                for (int i = 0; i < OldSkillLaunchData.Length; i++)
+                for (int i = 0; i < OldSkillLaunchData.Length && i < _SkillLaunchData.Length; i++)
                 {
                     NeedUpdate = true;
                     if (OldSkillLaunchData[i].Index == ((ushort) 1) ||

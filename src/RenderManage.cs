@@ -55,8 +55,8 @@ public class RenderManage : IGameReStart
 
 
 	public void Update() {
-		for (int i = 0; i < _RenderObjects.Count; i++) {
-			_RenderObjects[i].Update();
+		foreach (RenderInterface tmpObject in _RenderObjects.ToArray()) {
+			tmpObject.Update();
 		}
 		RenderFrameCount += 1;
 		// Sorting runs once every 5 calls. Starting from 0 it runs at counts 1, 6, 11 and so on,

@@ -89,14 +89,14 @@ public class SceneManage : IGameReStart
         return this._Dragon;
     }
 
-    // Marks the home buildings whose next level the player's gold pays for (one per upgrade minute)
+    // Marks the home buildings whose next level the player's stone pays for (one per upgrade minute)
     // and that are not upgrading now.
     public void UpdatableBuildCheck()
     {
         foreach (BuildEditUnit unit in this.Buildings())
         {
             BuildData next = Main.TableManager.GetBuildData(unit.Data.ID, unit.Data.Lv);
-            unit.Updatable = !this.IsVisit && next.ID != 0 && Main.SaveData.Gold >= next.Minute && Main.SaveData.Find_BuildLvUpInfoS(unit.serial) < 0;
+            unit.Updatable = !this.IsVisit && next.ID != 0 && Main.SaveData.Stone >= next.Minute && Main.SaveData.Find_BuildLvUpInfoS(unit.serial) < 0;
             unit.UpdateOutWard();
         }
     }

@@ -90,7 +90,7 @@ public class TableManager : IGameReStart
     }
 
     // Marks the achievements the save now reaches. The first refresh only notes those already
-    // reached; a later one that reaches any makes them the new achievements.
+    // reached; a later one that reaches any makes them the new achievements, for the city to show.
     public void RefreshAwardDataIndex()
     {
         Dictionary<int, AchieveData> reached = new Dictionary<int, AchieveData>();
@@ -105,6 +105,7 @@ public class TableManager : IGameReStart
         if (this._AwardIndexSet && reached.Count > 0)
         {
             this._NewAchieve = reached;
+            MainSceneManager.SetNewAchieveOpen(true);
         }
         this._AwardIndexSet = true;
     }

@@ -7,4 +7,11 @@ public class UI_AchievementMessage : UIBase
     {
         this.Data = data;
     }
+
+    // The next new achievement may show once this one closes.
+    public override void Close()
+    {
+        base.Close();
+        MainSceneManager.onShow = true;
+    }
 }

@@ -15,8 +15,8 @@ public class KakaoSentMessage
 
 public static class KakaoSettings
 {
-    // A refused send: -14 the receiver is no friend of the account, -17 the receiver blocks messages; a friend's sendError gives its own status first.
-    internal const string Unknown = "-14", Blocked = "-17", NoToken = "-401", NoAccount = "-101", NoMessage = "-2";
+    // A refused send: -31 the receiver is no friend of the account, -16 the receiver blocks messages; a friend's sendError gives its own status first.
+    internal const string Unknown = "-31", Blocked = "-16", NoToken = "-401", NoAccount = "-101", NoMessage = "-2";
     public static readonly List<KakaoSentMessage> SentMessages = new List<KakaoSentMessage>();
     private static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
     private static Data data;
@@ -69,8 +69,14 @@ public static class KakaoSettings
     public static void Load()
     {
         data = JsonSerializer.Deserialize<Data>(File.ReadAllText(FilePath), Options);
+        if (data.self != null)
+        {
+            data.self.profileImageUrl = Url(data.self.profileImageUrl);
+        }
+        data.friends.ForEach(f => f.profileImageUrl = Url(f.profileImageUrl));
         foreach (KakaoGameMessages.GameMessage m in data.gameMessages)
         {
+            m.senderProfileImageUrl = Url(m.senderProfileImageUrl);
             // sentAt is Unix seconds; zero or less counts back from now, so a message can stay recent.
             if (m.sentAt <= 0)
             {
@@ -79,6 +85,12 @@ public static class KakaoSettings
         }
         SentMessages.Clear();
         Clear();
+    }
+
+    // A relative image URL is a file beside the settings; no art ships, so it loads as a blank picture.
+    private static string Url(string u)
+    {
+        return string.IsNullOrEmpty(u) || Uri.IsWellFormedUriString(u, UriKind.Absolute) ? u : new Uri(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(FilePath)), u)).AbsoluteUri;
     }
 
     internal static void Clear()

@@ -1,0 +1,246 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class KakaoTests
+{
+    private static KakaoManage K
+    {
+        get { return KakaoManage.Instance; }
+    }
+
+    // TestGame keeps the singletons; each test here starts from a new KakaoManage.
+    private static void Start()
+    {
+        typeof(KakaoManage).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Main.ISocial = KakaoManage.Instance;
+        TestGame.Start();
+    }
+
+    private static UI_Kakao OpenKakaoUI()
+    {
+        Main.UIManager.ShowGameUI(UIManager.InterfaceType.KAKAO.UIIndex, true);
+        return Main.UIManager.UIKakao;
+    }
+
+    private static string Box()
+    {
+        Transform mb = Main.UIManager.UIMessageBox.transform;
+        return mb.Find("Pnl_MB/Lbl_Title").GetComponent<UILabel>().text + "|" + mb.Find("Pnl_MB/Lbl_Message").GetComponent<UILabel>().text;
+    }
+
+    private static GamePlayer Player(int id)
+    {
+        return ((GameServer)Main.NetManage.Server).Data.Players.First(p => p.UserID == id);
+    }
+
+    // Frames until the avatar downloads (file reads in the background) are done.
+    private static void RunUntil(Func<bool> done)
+    {
+        for (int i = 0; i < 200 && !done(); i++)
+        {
+            EngineLoop.Step();
+            Thread.Sleep(2);
+        }
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void SignsInAndKeepsOnlyFreshGameMessages()
+    {
+        Start();
+
+        Assert.Equal("91000001", K.SelfInfo.ID);
+        Assert.Equal(new[] { "Minji", "Seojun" }, K.IFriendInApp_Info.Select(f => f.Name));
+        Assert.Equal(new[] { "Hana", "Dohyun" }, K.IFriendInvite_Info.Select(f => f.Name));
+        Main.UIManager.ShowGameUI(UIManager.InterfaceType.MAILBOX.UIIndex, true);
+        // The server stand-in's clock is pinned; the Kakao stand-in's messages are dated from the real clock.
+        Main.SaveData.ServerTime = DateTime.UtcNow.AddHours(8);
+        K.Kakao_LoadGameMessage();
+
+        Assert.Equal(new[] { "KM-1001" }, K.GiftMessage_Dic.Keys);
+        Assert.Equal(10002, K.GiftMessage_Dic["KM-1001"].GameID);
+        Assert.Equal(new[] { "Minji x1" }, Main.UIManager.UIMailBox.Lines);
+        K.Kakao_LoadGameMessage();
+        Assert.False(KakaoGameMessages.Instance.gameMessages.ContainsKey("KM-1002"));
+        K.Kakao_AcceptGameMessage(false, "KM-1001");
+        Assert.Empty(K.GiftMessage_Dic);
+        Assert.Empty(Main.UIManager.UIMailBox.Lines);
+        RunUntil(() => K.SelfInfo.Avatar != null);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void InviteStatusesShowTheirMessageBoxes()
+    {
+        Start();
+        UI_Kakao ui = OpenKakaoUI();
+        int food = Main.SaveData.Food;
+
+        K.IInviteFriends(0, "tag", new[] { "91000005" });
+        Assert.Equal(CONSTSTRING.KAKAO_INVITE_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_32, Box());
+        K.IInviteFriends(0, "tag", new[] { "99999999" });
+        Assert.Equal(CONSTSTRING.KAKAO_INVITE_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_31, Box());
+        K.IInviteFriends(0, "tag", new[] { "91000003" });
+        Assert.Equal(CONSTSTRING.KAKAO_INVITE_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_16, Box());
+        Assert.Equal(new[] { "91000005", "99999999", "91000003" }, ui.DisabledIDs);
+        Assert.Equal(new[] { "Hana", "Dohyun (sent)" }, ui.Lines);
+
+        // Success: only the first ID is sent to, every ID's button goes, and 015_003 is rewarded.
+        K.IInviteFriends(0, "tag", new[] { "91000004", "91000002" });
+        KakaoSentMessage sent = KakaoSettings.SentMessages.Single();
+        Assert.Equal("invite", sent.kind);
+        Assert.Equal("91000004", sent.receiverId);
+        Assert.Equal("tag", sent.extras["tag1"]);
+        Assert.Contains("91000002", ui.DisabledIDs);
+        EngineLoop.Step();
+        Assert.Equal(food + 300, Main.SaveData.Food);
+        Assert.Equal(1, Player(10001).Invites);
+
+        // Signed out, the service's own message is shown under "Kakao".
+        Main.SystemFile.OnlineTime = 5;
+        K.Kakao_Logout();
+        Assert.True(EngineLoop.QuitRequested);
+        Assert.Equal(0, Main.SystemFile.OnlineTime);
+        Assert.False(K.IIsLogin);
+        K.IInviteFriends(0, "tag", new[] { "91000004" });
+        Assert.StartsWith("Kakao|Not signed in", Box());
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void GiftGoesOutEncodedUnlessTheFriendBlocksMessages()
+    {
+        Start();
+        UI_Kakao ui = OpenKakaoUI();
+
+        K.Kakao_SendGiftMsg("91000003", 10003);
+        Assert.Equal(CONSTSTRING.KAKAO_GIFT_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_16, Box());
+        K.Kakao_SendGiftMsg("91000005", 10004);
+        Assert.StartsWith("Kakao|", Box());
+        Assert.Empty(Main.SaveData.KKGiftBox.PlayerID);
+        Assert.Empty(ui.DisabledIDs);
+
+        K.Kakao_SendGiftMsg("91000002", 10002);
+        KakaoSentMessage sent = KakaoSettings.SentMessages.Single();
+        Assert.Equal(10002, int.Parse(Encoding.UTF8.GetString(sent.data)) ^ 584936);
+        Assert.NotEqual("10002", Encoding.UTF8.GetString(sent.data));
+        Assert.Equal(new[] { 10002 }, Main.SaveData.KKGiftBox.PlayerID);
+        Assert.Equal(new[] { "91000002" }, ui.DisabledIDs);
+        EngineLoop.Step();
+        Assert.Equal(new[] { 10001 }, Player(10002).GiftsFrom);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void OnlyTheFirstSetLoginHandlerRunsPerSignIn()
+    {
+        Start();
+        List<string> calls = new List<string>();
+        K.SosicalLoginFinish += () => calls.Add("action");
+        K.OnLoginGame = t => calls.Add("login");
+
+        K.Kakao_RunBind();
+        K.Kakao_RunBind();
+        Assert.Equal(new[] { "action", "login" }, calls);
+        Assert.Equal(0L, Main.SaveData.RoleBindTime.Ticks);
+        K.Kakao_RunBind();
+        EngineLoop.Step();
+        Assert.Equal(2, calls.Count);
+        Assert.NotEqual(0L, Main.SaveData.RoleBindTime.Ticks);
+
+        // Blocking messages shows in IsBlockMessage at the next local-user load.
+        K.Kakao_SetBlockMessage(true);
+        Assert.False(K.IsBlockMessage);
+        K.Kakao_Run(() => calls.Add("again"));
+        Assert.True(K.IsBlockMessage);
+        Assert.Equal("again", calls.Last());
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void InAppFriendsNotInRankAreDroppedAndSelfAdded()
+    {
+        Start();
+        TFB_FriendInfo[] invite = K.IFriendInvite_Info;
+
+        K.IDelInAppFriends_NotInRank(new long[] { 91000002, 91000007 });
+        Assert.Equal(new[] { "Minji", "Jiwoo" }, K.IFriendInApp_Info.Select(f => f.Name));
+        Assert.Equal(new long[] { 91000002, 91000001 }, K.IFriendInApp_Dic.Keys);
+        Assert.Same(K.IFriendInApp_Info[1], K.IFriendInApp_Dic[91000001]);
+        Assert.Equal(1, K.IGetInAppInfoIndex(91000001));
+        Assert.Equal(int.MinValue, K.IGetInAppInfoIndex(91000003));
+        Assert.Equal(1, K.IGetInviteInfoIndex("91000005"));
+        Assert.Equal(int.MinValue, K.IGetInviteInfoIndex("91000002"));
+
+        // Once loaded, the lists are not loaded again.
+        K.Kakao_LoadGameFriends();
+        Assert.Equal(2, K.IFriendInApp_Info.Length);
+        Assert.Same(invite, K.IFriendInvite_Info);
+
+        // The friends' IDs go to the rank request; once its answer is held, they are not sent again.
+        Main.MainSceneManager.VisitCityPlayerFacebookData = null;
+        K.SendIdCacheData();
+        Assert.True(Main.NetManage.IsBusy);
+        EngineLoop.Step();
+        Assert.NotNull(Main.MainSceneManager.VisitCityPlayerFacebookData);
+        K.SendIdCacheData();
+        Assert.False(Main.NetManage.IsBusy);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void InviteFriendsGetSlotsAndAvatarsWithTheBlankForAnEmptyUrl()
+    {
+        Start();
+        K.IGetInviteFriends();
+        TFB_FriendInfo[] closed = K.IFriendInvite_Info;
+        Assert.Same(K.EmptyHeadIcon, closed[0].Avatar);
+        Assert.Null(closed[1].Avatar);
+        RunUntil(() => closed[1].Avatar != null);
+        Assert.NotSame(K.EmptyHeadIcon, closed[1].Avatar);
+
+        TFB_FriendInfo old = closed[1];
+        UI_Kakao ui = OpenKakaoUI();
+        K.IGetInviteFriends();
+        Assert.Equal(new[] { "91000004", "91000005" }, ui.SlotIDs);
+        Assert.Null(old.ID);
+        TFB_FriendInfo[] open = K.IFriendInvite_Info;
+        RunUntil(() => open[1].Avatar != null);
+        Assert.Same(K.EmptyHeadIcon, open[0].Avatar);
+        Assert.Equal(new[] { "Hana", "Dohyun" }, ui.Lines);
+
+        bool called = false;
+        K.IGetInAppFriendsAvatar(() => called = true);
+        RunUntil(() => called && K.IFriendInApp_Info.All(f => f.Avatar != null));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void FirstPostIsSentOnceAndLoginEntriesLeaveKakao()
+    {
+        Start();
+        int gold = Main.SaveData.Gold;
+
+        K.IPost(8, 1, 2, 3);
+        EngineLoop.Step();
+        K.IPost(32, "ach", "desc");
+        Assert.False(Main.NetManage.IsBusy);
+        EngineLoop.Step();
+        Assert.Equal(gold + 10, Main.SaveData.Gold);
+
+        foreach (Action entry in new Action[] { () => K.ILogin(null), () => K.ISocialLogin(null), K.IBind })
+        {
+            Main.ISocial = K;
+            entry();
+            Assert.Same(Main.NonSocialMgr, Main.ISocial);
+        }
+        Main.ISocial = K;
+        Assert.Empty(EngineLoop.Errors);
+    }
+}

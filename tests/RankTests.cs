@@ -1,0 +1,214 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Entry = MainSceneManager.VisitCityPlayerDataBase;
+
+public class RankTests
+{
+    static MainSceneManager Msm { get { return Main.MainSceneManager; } }
+    static GamePlayer Player(int id) { return ((GameServer)Main.NetManage.Server).Data.Players.First(p => p.UserID == id); }
+    static string[] Open() { return Main.UIManager.Screens.Where(s => s != null && s.Opened).Select(s => s.name).ToArray(); }
+    static RNet_Rank R(int id, string name, int points, int rank) { return new RNet_Rank { UserID = id, GameName = name, PointS = points, Rank = rank, Lv = 1, DragonLv = 1 }; }
+    static Entry E(int id, int score, int rank) { return new Entry { ID = id, name = "P" + id, score = score, rankNumber = rank }; }
+
+    // Earlier tests may leave KakaoManage's friend lists changed; null lists are loaded again at sign-in.
+    static void StartClean()
+    {
+        foreach (string f in new[] { "FriendInAppInfo", "FriendInviteInfo" })
+        {
+            typeof(KakaoManage).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(KakaoManage.Instance, null);
+        }
+        TestGame.Start();
+        Msm.VisitCityPlayerData = Msm.VisitCityPlayerFacebookData = Msm.VisitCityPlayerGloriousBattleData = null;
+    }
+
+    static void Glory()
+    {
+        Main.UIManager.ShowGameUI(UIManager.InterfaceType.EVENTRANK.UIIndex, true);
+        Main.NetManage.SendMsg_010_001(NetManage.RANK_GLORY);
+        EngineLoop.Run(2);
+    }
+
+    static void Visit(MainSceneManager.EnumVisitByUI from, int id)
+    {
+        Msm.visitByUI = from;
+        Msm.CatchVisitDataFromServer_And_Go_to_VisitCity(new RNet_Friend { UserID = id, Map = id == 99999 ? new RDBMap() : Player(id).Info.Map });
+        EngineLoop.Run(3);
+    }
+
+    [Fact]
+    public void GlobalRankAnswerPlacesThePlayerOnItsPage()
+    {
+        StartClean();
+        for (int i = 0; i < 20; i++)
+        {
+            ((GameServer)Main.NetManage.Server).Data.Players.Add(new GamePlayer { UserID = 20000 + i, Name = "P" + i, Info = new RNet_MainInfo { Lv = 3, PointS = 1010 + 50 * i, Map = new RDBMap() } });
+        }
+        Main.FightDataManager.showRank = true;
+        Msm.MainMode();
+        EngineLoop.Run(5);
+
+        Assert.Equal(25, Msm.VisitCityPlayerData.Length);
+        Assert.Equal(13, Msm.Global_localPlayerRank);
+        Assert.Equal(UI_Rank.UnitTypes.Global, UI_Rank.CurrentUnitList);
+        Assert.Equal(2, Main.UIManager.UIRank.pageTotalLenth);
+        Assert.Equal(20, Main.UIManager.UIRank.Lines.Count);
+        Assert.Equal("13. Jiwoo Lv12 1500", Main.UIManager.UIRank.Lines[12]);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void MissingPlayerWhoOutscoresTheLastEntryTakesItsPlace()
+    {
+        StartClean();
+        RNet_Rank[] rankS = { R(1, "A", 3000, 1), R(2, "B", 2000, 2), R(3, "C", 1000, 3) };
+        Msm.CatchRankDataFromServer(0, rankS, 3, 40, new long[0]);
+        Assert.Equal(new[] { 1, 2, 10001 }, Msm.VisitCityPlayerData.Select(d => d.ID));
+        Assert.Equal(new[] { 1, 2, 3 }, Msm.VisitCityPlayerData.Select(d => d.rankNumber));
+        Assert.Equal(3, Msm.Global_localPlayerRank);
+
+        // Below the last entry the list stays and the server's rank is kept.
+        Main.SaveData.Points = 500;
+        Msm.CatchRankDataFromServer(0, rankS, 3, 40, new long[0]);
+        Assert.Equal(new[] { 1, 2, 3 }, Msm.VisitCityPlayerData.Select(d => d.ID));
+        Assert.Equal(40, Msm.Global_localPlayerRank);
+        Assert.Equal(40, Msm.localPlayerRank);
+    }
+
+    [Fact]
+    public void EventOverloadPutsThePlayerAboveTies()
+    {
+        StartClean();
+        Main.SaveData.GloryScore = 300;
+        Glory();
+        Entry[] d = Msm.VisitCityPlayerGloriousBattleData;
+        Assert.Equal(new[] { 10001, 10002, 10003, 10005 }, d.Select(e => e.ID));
+        Assert.Equal(new[] { 1, 2, 3, 4 }, d.Select(e => e.rankNumber));
+        Assert.Equal(1, Msm.Glory_localPlayerRank);
+        Assert.Equal("1. Jiwoo Lv12 300", Main.UIManager.UIEventRank.Lines[0]);
+        Assert.Equal(1, Main.UIManager.UIEventRank.pageTotalLenth);
+
+        // SortRankData2 passes only higher scores: a tie keeps the player below.
+        Entry[] g = { E(5, 1500, 1), E(10001, 900, 2), E(6, 100, 3) };
+        Msm.Global_localPlayerRank = 2;
+        MainSceneManager.RankUseFunction.Inst.SortRankData2(ref g);
+        Assert.Equal(new[] { 5, 10001, 6 }, g.Select(e => e.ID));
+        Assert.Equal(2, Msm.Global_localPlayerRank);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void ListsOfOneEntry()
+    {
+        StartClean();
+        foreach (GamePlayer p in ((GameServer)Main.NetManage.Server).Data.Players.Where(p => p.UserID != 10002))
+        {
+            p.Info.GloryScore = 0;
+        }
+        // A one-entry glory list: a player who scores at least as much takes the slot.
+        Main.SaveData.GloryScore = 400;
+        Glory();
+        Assert.Equal(10001, Msm.VisitCityPlayerGloriousBattleData.Single().ID);
+        Assert.Equal(400, Msm.VisitCityPlayerGloriousBattleData[0].score);
+        Assert.Equal(1, Msm.Glory_localPlayerRank);
+        // One who scores less leaves it and keeps the server's rank (0: unlisted).
+        Main.SaveData.GloryScore = 100;
+        Glory();
+        Assert.Equal(10002, Msm.VisitCityPlayerGloriousBattleData.Single().ID);
+        Assert.Equal(0, Msm.Glory_localPlayerRank);
+        Assert.Equal(1, Main.UIManager.UIEventRank.pageTotalLenth);
+
+        // SortRankData2 does the same with the points; the challenge overload leaves it alone.
+        Entry[] one = { E(7, 1400, 9) };
+        MainSceneManager.RankUseFunction.Inst.SortRankData2(ref one);
+        Assert.Equal(10001, one[0].ID);
+        Assert.Equal(9, Msm.Global_localPlayerRank);
+        Entry[] other = { E(7, 1400, 9) };
+        MainSceneManager.RankUseFunction.Inst.SortRankData(ref other, 5000, 1);
+        Assert.Equal(1400, other[0].score);
+        Assert.Equal(9, other[0].rankNumber);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void FriendsListHasAnExtraSlotForThePlayer()
+    {
+        StartClean();
+        Main.SaveData.Points = 2000;
+        KakaoManage.Instance.SendIdCacheData();
+        EngineLoop.Run(2);
+        Entry[] fb = Msm.VisitCityPlayerFacebookData;
+        Assert.Equal(new[] { 10001, 10002, 10003 }, fb.Select(e => e.ID));
+        Assert.Equal(new long[] { 91000001, 91000002, 91000003 }, fb.Select(e => e.fb_id));
+        Assert.Equal(new[] { 1, 2, 3 }, fb.Select(e => e.rankNumber));
+        Assert.Equal(1, Msm.localFBPlayerRank);
+        Assert.Equal(0, Msm.selfFBI);
+
+        // The global list takes the friends' scores by ID before it is sorted.
+        fb[1].score = 2700;
+        Main.UIManager.ShowGameUI(UIManager.InterfaceType.RANK.UIIndex, true);
+        Main.NetManage.SendMsg_010_001(0);
+        EngineLoop.Run(2);
+        Assert.Equal(new[] { 10002, 10004, 10001, 10003, 10005 }, Msm.VisitCityPlayerData.Select(e => e.ID));
+        Assert.Equal(3, Msm.Global_localPlayerRank);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void VisitShowsTheListedPlayersCityAndTakesItsTouches()
+    {
+        StartClean();
+        KakaoManage.Instance.SendIdCacheData();
+        Main.UIManager.ShowGameUI(UIManager.InterfaceType.RANK.UIIndex, true);
+        Main.NetManage.SendMsg_010_001(0);
+        EngineLoop.Run(2);
+        Player(10002).Info.Map.BuildS.First(b => b.ID == 103).LV = 7;
+        UI_Rank.CurrentUnitList = UI_Rank.UnitTypes.Global;
+        Visit(MainSceneManager.EnumVisitByUI.Rank, 10002);
+
+        Assert.Equal(EGameStatus.VisitCity, Main.GameStatus);
+        Assert.True(Main.SceneManager.IsVisit);
+        Assert.DoesNotContain("UI_MenuList", Open());
+        Assert.Equal(7, Msm.VisitCityPlayerData.First(e => e.ID == 10002).DragonLv);
+        Assert.Equal(new[] { "Minji Lv14", "Dragon Lv7 1800" }, Main.UIManager.UIBackHome.Lines);
+
+        BuildEditUnit farm = Main.SceneManager.GetBuildEditUnitByNpcID(102);
+        Vector3 at = Camera.main.WorldToScreenPoint(farm.Position);
+        UICamera.Press(at);
+        UICamera.Release(at);
+        Assert.Same(farm, Msm.SelectBuilding);
+        Assert.Equal(farm.UnitID, Main.UIManager.UIHint.UnitID);
+
+        // From the friends' list the listed dragon level stays; from the chat its data is shown.
+        Visit(MainSceneManager.EnumVisitByUI.Kakao, 10002);
+        Assert.Equal(3, Main.UIManager.UIBackHome.VisitData.DragonLv);
+        Main.UIManager.UIChat.VisitCityMapData = new RVisitCityMapData { DLV = 4, Points = 900, LV = 9, Name = "Seojun" };
+        Visit(MainSceneManager.EnumVisitByUI.ChatRoom, 10003);
+        Assert.Equal(new[] { "Seojun Lv9", "Dragon Lv4 900" }, Main.UIManager.UIBackHome.Lines);
+        Assert.Equal(3, Main.SceneManager.DefancerList.Values.OfType<BuildEditUnit>().Count());
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void VisitIsCancelledForAnIdNotInTheList()
+    {
+        StartClean();
+        Main.UIManager.ShowGameUI(UIManager.InterfaceType.RANK.UIIndex, true);
+        Main.NetManage.SendMsg_010_001(0);
+        EngineLoop.Run(2);
+        UI_Rank.CurrentUnitList = UI_Rank.UnitTypes.Global;
+        Visit(MainSceneManager.EnumVisitByUI.Rank, 99999);
+        Assert.Equal(EGameStatus.Main, Main.GameStatus);
+        Assert.False(Main.SceneManager.IsVisit);
+        Assert.DoesNotContain("UI_Logo", Open());
+        Assert.Contains("UI_MenuList", Open());
+        Assert.Null(Main.UIManager.UIBackHome.VisitData);
+
+        // A list that was never loaded cancels it too.
+        Visit(MainSceneManager.EnumVisitByUI.Glory, 10002);
+        Assert.Equal(EGameStatus.Main, Main.GameStatus);
+        Assert.DoesNotContain("UI_Logo", Open());
+        Assert.Empty(EngineLoop.Errors);
+    }
+}
