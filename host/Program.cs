@@ -2,20 +2,8 @@ using System;
 using System.Globalization;
 using UnityEngine;
 
-// Plays the engine's host: the scene's root objects, Main, the frame loop and the device's input.
-GameObject mainCamera = new GameObject("Main Camera");
-Camera cam = mainCamera.AddComponent<Camera>();
-cam.orthographicSize = Screen.height / 2f;
-mainCamera.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, -100f);
-GameObject uiCamera = new GameObject("Camera");
-uiCamera.transform.parent = new GameObject("UI Root").transform;
-uiCamera.AddComponent<Camera>().orthographicSize = Screen.height / 2f;
-uiCamera.AddComponent<UICamera>();
-new GameObject("Render RootAlpha");
-new GameObject("Render Light");
-new GameObject("Render Sky");
-UICamera.fallThrough = new GameObject("Ground");
-new GameObject("Main").AddComponent<Main>();
+// Plays the engine's host: the scene, the frame loop and the device's input.
+HostScene.Build();
 EngineLoop.Step();
 
 string line;

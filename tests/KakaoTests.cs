@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -14,11 +13,8 @@ public class KakaoTests
         get { return KakaoManage.Instance; }
     }
 
-    // TestGame keeps the singletons; each test here starts from a new KakaoManage.
     private static void Start()
     {
-        typeof(KakaoManage).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        Main.ISocial = KakaoManage.Instance;
         TestGame.Start();
     }
 
@@ -39,7 +35,7 @@ public class KakaoTests
         return ((GameServer)Main.NetManage.Server).Data.Players.First(p => p.UserID == id);
     }
 
-    // Frames until the avatar downloads (file reads in the background) are done.
+    // Frames until the avatar downloads are done.
     private static void RunUntil(Func<bool> done)
     {
         for (int i = 0; i < 200 && !done(); i++)

@@ -14,10 +14,8 @@ public class LightTests
         public void Update() { this.Updates++; }
     }
 
-    // Lights left listed by an earlier game end (and run their callbacks) before it is torn down.
     private static void Start()
     {
-        Main.RenderManager.ClearLightObject();
         TestGame.Start();
     }
 

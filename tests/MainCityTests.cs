@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class MainCityTests : IDisposable
+public class MainCityTests
 {
     // Passes requests on to the server stand-in and keeps them.
     class Rec : IGameServer
@@ -21,26 +20,12 @@ public class MainCityTests : IDisposable
     static MainSceneManager Msm { get { return Main.MainSceneManager; } }
     static PlayerData Save { get { return Main.SaveData; } }
 
-    // A fresh city: the scene manager's timers start from the new clock.
     Rec Start()
     {
-        typeof(MainSceneManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        Dispose();
-        MainSceneManager.onShow = true;
-        MainSceneManager.SetNewAchieveOpen(false);
-        Main.TableManager.GameReStart();
         TestGame.Start();
         Rec rec = new Rec { S = Main.NetManage.Server };
         Main.NetManage.Server = rec;
         return rec;
-    }
-
-    // Leaves the shared clock and skill lists as a fresh start has them.
-    public void Dispose()
-    {
-        EngineLoop.FrameTime = 1f / 30;
-        MainSceneManager.SkillLaunchData = null;
-        MainSceneManager.OldSkillLaunchData = null;
     }
 
     static void Tap(float x, float y)

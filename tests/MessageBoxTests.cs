@@ -13,11 +13,8 @@ public class MessageBoxTests
         EngineLoop.Run(2);
     }
 
-    // Frame time and the skill list are shared statics other tests change.
     static void Start()
     {
-        EngineLoop.FrameTime = 1f / 30;
-        MainSceneManager.SkillLaunchData = MainSceneManager.OldSkillLaunchData = null;
         TestGame.Start();
     }
 

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Entry = MainSceneManager.VisitCityPlayerDataBase;
@@ -12,15 +11,9 @@ public class RankTests
     static RNet_Rank R(int id, string name, int points, int rank) { return new RNet_Rank { UserID = id, GameName = name, PointS = points, Rank = rank, Lv = 1, DragonLv = 1 }; }
     static Entry E(int id, int score, int rank) { return new Entry { ID = id, name = "P" + id, score = score, rankNumber = rank }; }
 
-    // Earlier tests may leave KakaoManage's friend lists changed; null lists are loaded again at sign-in.
     static void StartClean()
     {
-        foreach (string f in new[] { "FriendInAppInfo", "FriendInviteInfo" })
-        {
-            typeof(KakaoManage).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(KakaoManage.Instance, null);
-        }
         TestGame.Start();
-        Msm.VisitCityPlayerData = Msm.VisitCityPlayerFacebookData = Msm.VisitCityPlayerGloriousBattleData = null;
     }
 
     static void Glory()

@@ -1,33 +1,33 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Starts the game as the host does: the scene's root objects, Main, and frames until the city is entered.
+// Starts the game as the host does, with the state a new run of the program has: the host's scene,
+// Main, and frames until the city is entered.
 public static class TestGame
 {
     public static void Start()
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt"));
         PlayerPrefs.DeleteAll();
+        Main.RenderManager.ClearLightObject();
         EngineLoop.Reset();
+        EngineLoop.FrameTime = 1f / 30;
+        typeof(KakaoManage).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(MainSceneManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        MainSceneManager.SkillLaunchData = MainSceneManager.OldSkillLaunchData = null;
+        MainSceneManager.onShow = true;
+        MainSceneManager.SetNewAchieveOpen(false);
+        Main.TableManager.GameReStart();
         KakaoSettings.Load();
+        Main.ISocial = KakaoManage.Instance;
         Main.NetManage.Server = new GameServer();
         Main.GameStatus = EGameStatus.Main;
-        GameObject mainCamera = new GameObject("Main Camera");
-        mainCamera.AddComponent<Camera>().orthographicSize = Screen.height / 2f;
-        mainCamera.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, -100f);
-        GameObject uiCamera = new GameObject("Camera");
-        uiCamera.transform.parent = new GameObject("UI Root").transform;
-        uiCamera.AddComponent<Camera>().orthographicSize = Screen.height / 2f;
-        uiCamera.AddComponent<UICamera>();
-        new GameObject("Render RootAlpha");
-        new GameObject("Render Light");
-        new GameObject("Render Sky");
-        UICamera.fallThrough = new GameObject("Ground");
-        new GameObject("Main").AddComponent<Main>();
+        HostScene.Build();
         for (int i = 0; i < 300 && !Main.SceneManager.Loaded; i++)
         {
             EngineLoop.Step();

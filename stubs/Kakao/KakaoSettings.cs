@@ -87,7 +87,7 @@ public static class KakaoSettings
         Clear();
     }
 
-    // A relative image URL is a file beside the settings; no art ships, so it loads as a blank picture.
+    // A relative image URL is a file beside the settings (avatar.png: a blank placeholder picture).
     private static string Url(string u)
     {
         return string.IsNullOrEmpty(u) || Uri.IsWellFormedUriString(u, UriKind.Absolute) ? u : new Uri(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(FilePath)), u)).AbsoluteUri;

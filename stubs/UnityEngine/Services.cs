@@ -178,20 +178,29 @@ public class WWW : IDisposable
     public WWW(string url)
     {
         this.url = url;
+        // A local file is read at once; http goes on in the background.
+        Uri local;
+        if (Uri.TryCreate(url, UriKind.Absolute, out local) && local.IsFile)
+        {
+            try
+            {
+                this.result = File.ReadAllBytes(local.LocalPath);
+            }
+            catch (Exception e)
+            {
+                this.fault = e.Message;
+            }
+            this.done = true;
+            return;
+        }
         Task.Run(async () =>
         {
             try
             {
-                var uri = new Uri(url);
-                if (uri.IsFile)
-                    this.result = await File.ReadAllBytesAsync(uri.LocalPath, this.cancel.Token);
-                else
-                {
-                    using HttpResponseMessage r = await client.GetAsync(uri, this.cancel.Token);
-                    this.result = await r.Content.ReadAsByteArrayAsync(this.cancel.Token);
-                    if (!r.IsSuccessStatusCode)
-                        this.fault = (int)r.StatusCode + " " + r.ReasonPhrase;
-                }
+                using HttpResponseMessage r = await client.GetAsync(new Uri(url), this.cancel.Token);
+                this.result = await r.Content.ReadAsByteArrayAsync(this.cancel.Token);
+                if (!r.IsSuccessStatusCode)
+                    this.fault = (int)r.StatusCode + " " + r.ReasonPhrase;
             }
             catch (Exception e)
             {
