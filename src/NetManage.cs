@@ -109,7 +109,7 @@ public class NetManage : MobileNetBase
         this.Send("016_002_005", generalServerIndex, Main.TableManager.GetParm(82).N4);
     }
 
-    // Purchases of this market paid and not yet delivered.
+    // The store's sale list for this market.
     public void SendMsg_045_001(byte market)
     {
         this.Send("045_001", market);
@@ -237,9 +237,14 @@ public class NetManage : MobileNetBase
             }
             break;
         case "045_001":
-            if ((int)a[0] > 0)
+            OnlineStore.Inst.Sales.Clear();
+            foreach (SaleResourceData sale in (SaleResourceData[])a[0])
             {
-                pd.Gold += (int)a[0];
+                OnlineStore.Inst.Sales[sale.ID] = sale;
+            }
+            if (Main.UIManager.UIMailShop != null)
+            {
+                Main.UIManager.UIMailShop.UpdateShopRedMark();
             }
             break;
         }

@@ -231,22 +231,16 @@ public class MessageBoxTests
     public void CommonBuyShowsAShortPriceInRedAndTheBuyHandlerCloses()
     {
         Open();
-        OnlineStore.Inst.Sales[21] = new SaleResourceData { ID = 21, Price = Main.SaveData.Gold + 1 };
-        try
-        {
-            int buys = 0;
-            Box.Setup((byte)21, "T", () => buys++);
-            Assert.Equal((Main.SaveData.Gold + 1).ToString(), Box.Lbl_Money.text);
-            Assert.Equal(Color.red, Box.Lbl_Money.color);
-            Assert.True(Box.Pnl_UpBuildS.gameObject.activeSelf);
-            Click("Pnl_CommonBuy/Btn_Buy");
-            Assert.Equal(1, buys);
-            Assert.False(Box.Opened);
-        }
-        finally
-        {
-            OnlineStore.Inst.Sales.Remove(21);
-        }
+        Main.SaveData.Gold = 40;
+        int buys = 0;
+        Box.Setup((byte)21, "T", () => buys++);
+        // The price is the store's, from the market's sale list that the city asked for.
+        Assert.Equal("50", Box.Lbl_Money.text);
+        Assert.Equal(Color.red, Box.Lbl_Money.color);
+        Assert.True(Box.Pnl_UpBuildS.gameObject.activeSelf);
+        Click("Pnl_CommonBuy/Btn_Buy");
+        Assert.Equal(1, buys);
+        Assert.False(Box.Opened);
         Assert.Empty(EngineLoop.Errors);
     }
 

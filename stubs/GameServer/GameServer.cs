@@ -24,8 +24,6 @@ public class GamePlayer
     public int Invites;
     // Players who sent this one a gift.
     public List<int> GiftsFrom = new List<int>();
-    // Gold paid in a market (by market number) and not yet delivered.
-    public Dictionary<byte, int> Paid = new Dictionary<byte, int>();
     public RGuildBase Guild;
     public RNet_MainInfo Info;
 }
@@ -39,6 +37,8 @@ public class GameServer : IGameServer
         public string IP;
         public int Port;
         public List<GamePlayer> Players = new List<GamePlayer>();
+        // The store's sale list by market number.
+        public Dictionary<byte, SaleResourceData[]> Sales = new Dictionary<byte, SaleResourceData[]>();
         // Rewards by request code, credited each time that request comes.
         public Dictionary<string, RNet_SimpleReward> Rewards = new Dictionary<string, RNet_SimpleReward>();
     }
@@ -212,13 +212,8 @@ public class GameServer : IGameServer
             me.Info.Gold = Math.Max(me.Info.Gold - (int)a[1], 0);
             return new object[] { s, a[1] };
         case "045_001":
-            int paid;
-            if (me.Paid.TryGetValue((byte)a[0], out paid))
-            {
-                me.Paid.Remove((byte)a[0]);
-                me.Info.Gold += paid;
-            }
-            return new object[] { paid };
+            SaleResourceData[] sales;
+            return new object[] { this.Data.Sales.TryGetValue((byte)a[0], out sales) ? sales : new SaleResourceData[0] };
         case "255_001":
             RDBRoleSave save = (RDBRoleSave)a[0];
             me.Info = Copy<RNet_MainInfo>(save);
