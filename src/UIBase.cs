@@ -23,6 +23,22 @@ public class UIBase : MonoBehaviour
         this.PlayAnimation(AniPlayer, true);
     }
 
+    // Screens shown in the player's own city only (the mail/shop bar and the chat).
+    public void OpenCheck()
+    {
+        if (Main.GameStatus == EGameStatus.Main)
+        {
+            if (!this.Opened)
+            {
+                this.Open();
+            }
+        }
+        else if (this.Opened)
+        {
+            this.Close();
+        }
+    }
+
     public virtual void Close()
     {
         this.Opened = false;

@@ -19,20 +19,4 @@ public class UI_MailShop : UIBase
     {
         this.ShopRedMark = OnlineStore.Inst.Sales.Count > 0;
     }
-
-    // Shown in the player's own city only.
-    public void OpenCheck()
-    {
-        if (Main.GameStatus == EGameStatus.Main)
-        {
-            if (!this.Opened)
-            {
-                this.Open();
-            }
-        }
-        else if (this.Opened)
-        {
-            this.Close();
-        }
-    }
 }
