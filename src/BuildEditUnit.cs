@@ -1,18 +1,16 @@
 using UnityEngine;
 
-// A building of the city, covering BuildSize x BuildSize blocks from Block.
+// A building of the city, covering BuildSize x BuildSize blocks from its block.
 public class BuildEditUnit : BattleUnit
 {
     public bool Viewable = true;
     public BuildTableData TableData;
     public BuildData Data;
-    public RBlockPos Block;
     public int serial;
     public int ServerIndex;
     public double GetResTime;
     public bool Can_Collect;
     public bool Updatable;
-    public byte HP_Plus;
     public TalkObject TalkObject;
     private bool _HightLight;
 
@@ -24,7 +22,6 @@ public class BuildEditUnit : BattleUnit
         this.serial = serverIndex + 1;
         this.TableData = Main.TableManager.GetBuildTableData(build.ID);
         this.Data.ID = build.ID;
-        this.Block = block;
         this._UIUnit.gameObject.name = "Build_" + build.ID;
         float half = this.Size * GlobalFunction.BLOCK_SIZE / 2f;
         this.Position = new Vector3(block.X * GlobalFunction.BLOCK_SIZE + half, block.Y * GlobalFunction.BLOCK_SIZE + half, 0f);
@@ -63,7 +60,6 @@ public class BuildEditUnit : BattleUnit
         this.Data = Main.TableManager.GetBuildData(id, lv);
         this.Data.ID = id;
         this.Data.Lv = lv;
-        this.HP_Plus = hpPlus;
         this.UpdateOutWard();
     }
 

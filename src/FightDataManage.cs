@@ -36,7 +36,6 @@ public class FightDataManage : IGameReStart
     public byte ChallengeFrom;
     public bool InBattle;
     public bool Finished;
-    public bool Won;
 
     public static FightDataManage Instance
     {
@@ -63,13 +62,13 @@ public class FightDataManage : IGameReStart
     // Leaves a battle without scoring it.
     public void ExitPvpBattle()
     {
-        this.LeaveBattle(false, false);
+        this.LeaveBattle(false);
     }
 
     // Ends a watched battle or a replay; there is nothing to score.
     public void EndBattle()
     {
-        this.LeaveBattle(false, false);
+        this.LeaveBattle(false);
     }
 
     // Ends the battle with its result; a win counts toward the player's wins.
@@ -79,14 +78,13 @@ public class FightDataManage : IGameReStart
         {
             Main.SaveData.BattleWinCount++;
         }
-        this.LeaveBattle(true, isWin);
+        this.LeaveBattle(true);
     }
 
     // Closes the battle HUD and goes back to the city.
-    private void LeaveBattle(bool finished, bool won)
+    private void LeaveBattle(bool finished)
     {
         this.Finished = finished;
-        this.Won = won;
         this.InBattle = false;
         this.Colding = false;
         this.BattleTime = 0;

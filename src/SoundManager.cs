@@ -1,12 +1,9 @@
 using UnityEngine;
 
-// The device has no speaker here: a play logs and is remembered.
+// The device has no speaker here: a play logs.
 public class SoundManager
 {
     private static SoundManager s_Instance;
-
-    public bool MainBGMPlaying;
-    public ushort LastSoundID;
 
     public static SoundManager Instance
     {
@@ -22,13 +19,11 @@ public class SoundManager
 
     public void PlayMainBGM()
     {
-        this.MainBGMPlaying = true;
         Debug.Log("[Sound] main BGM");
     }
 
     public void PlaySound(ushort id)
     {
-        this.LastSoundID = id;
         Debug.Log("[Sound] " + id);
     }
 }

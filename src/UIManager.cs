@@ -30,13 +30,6 @@ public class UIManager
         public static readonly InterfaceType EVENTSIGN = new InterfaceType(17, null, "UI_EventSign");
         public static readonly InterfaceType BARRACKSLIST = new InterfaceType(18, typeof(UI_Troop));
         public static readonly InterfaceType EVENTRANK = new InterfaceType(19, typeof(UI_EventRank));
-        public static readonly InterfaceType BATTLEFINISHHINT = new InterfaceType(20, typeof(UI_BattleFinishHint));
-        public static readonly InterfaceType PVPLOSEMESSAGE = new InterfaceType(21, typeof(UI_PvP_LoseMessage));
-        public static readonly InterfaceType ENDBUILDING = new InterfaceType(22, typeof(UI_EndBuilding));
-        public static readonly InterfaceType MISSIONDETAIL = new InterfaceType(24, typeof(UI_MissionDetail));
-        public static readonly InterfaceType CHALLENGE = new InterfaceType(25, typeof(UI_Challenge));
-        public static readonly InterfaceType LVUPDETAIL = new InterfaceType(26, typeof(UI_LvupDetail));
-        public static readonly InterfaceType GENERALCOMMON = new InterfaceType(27, typeof(UI_GeneralCommon));
         public static readonly InterfaceType KAKAO = new InterfaceType(28, typeof(UI_Kakao));
         public static readonly InterfaceType RECOVERTROOP = new InterfaceType(29, typeof(UI_RecoverTroop));
         public static readonly InterfaceType BATTLEMUTUAL = new InterfaceType(30, typeof(UI_BattleMutual));
@@ -70,7 +63,6 @@ public class UIManager
     {
         public string IconName;
         public int Delta;
-        public int Kind;
     }
 
     private const int MAX_RESCHG = 20;
@@ -227,7 +219,7 @@ public class UIManager
             return;
         }
         Debug.Log(string.Format("Resource {0} {1:+0;-0}", iconName, delta));
-        this.ResChgList.Add(new ResChg { IconName = iconName, Delta = delta, Kind = kind });
+        this.ResChgList.Add(new ResChg { IconName = iconName, Delta = delta });
         if (this.ResChgList.Count > MAX_RESCHG)
         {
             this.ResChgList.RemoveAt(0);

@@ -3,26 +3,16 @@ using UnityEngine;
 // The generals screen and its tabs; a bag expansion is asked for while the bag can still grow.
 public class UI_General : UIBase
 {
-    public const int TAB_LIST = 0;
-    public const int TAB_SELL = 1;
-    public const int TAB_MIXTURE = 2;
-    public int Tab;
     public int BagPlusCount;
-
-    public override void Open()
-    {
-        base.Open();
-        this.Tab = TAB_LIST;
-    }
 
     public void OnSellClick(object sender, object e)
     {
-        this.ShowTab(TAB_SELL);
+        this.ShowTab();
     }
 
     public void OpenMixtureTab()
     {
-        this.ShowTab(TAB_MIXTURE);
+        this.ShowTab();
     }
 
     public void OnBagPlusClick(object sender, object e)
@@ -34,12 +24,11 @@ public class UI_General : UIBase
         }
     }
 
-    private void ShowTab(int tab)
+    private void ShowTab()
     {
         if (!this.Opened)
         {
             this.Open();
         }
-        this.Tab = tab;
     }
 }

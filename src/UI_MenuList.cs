@@ -13,7 +13,6 @@ public class UI_MenuList : UIBase
 
     public static int Style;
     public bool Moving;
-    public bool BuildMode;
     private float MoveEndTime;
     private readonly List<Action> DoMoveEndEvents = new List<Action>();
 
@@ -49,7 +48,6 @@ public class UI_MenuList : UIBase
     // Shows the building choices (as after a battle that asks for barracks).
     public void EnterBuildMode()
     {
-        this.BuildMode = true;
         SetUIStyle(STLYE_NORMAL);
         if (this.Opened)
         {

@@ -24,7 +24,6 @@ public abstract class UITweener : MonoBehaviour
     {
         get { return this.mSign < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; }
     }
-    public float tweenFactor { get { return this.mFactor; } set { this.mFactor = Mathf.Clamp01(value); } }
     protected virtual float speed { get { return 1f; } }
 
     // A new tween starts from and to the value its object has, so it holds still until set up.
@@ -223,9 +222,6 @@ public class UIButtonPlayAnimation : MonoBehaviour
 {
     public delegate void OnFinished(UIButtonPlayAnimation player);
 
-    public string clipName;
-    public AnimationOrTween.Direction playDirection = AnimationOrTween.Direction.Forward;
-    public AnimationOrTween.Direction direction = AnimationOrTween.Direction.Forward;
     public GameObject eventReceiver;
     public string callWhenFinished;
     public OnFinished onFinished;
@@ -241,8 +237,6 @@ public class UIButtonPlayAnimation : MonoBehaviour
     // No clip is drawn here, so a play ends at once and reports its end.
     public void Play(bool forward)
     {
-        bool fw = this.playDirection == AnimationOrTween.Direction.Reverse ? !forward : forward;
-        this.direction = fw ? AnimationOrTween.Direction.Forward : AnimationOrTween.Direction.Reverse;
         if (this.onFinished != null)
         {
             this.onFinished(this);

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+    public enum Pivot { Left, Center, Right, Bottom }
 
     public Color color = Color.white;
     public int depth;
@@ -37,7 +37,7 @@ public class UIAtlas : MonoBehaviour
 
 public class UISprite : UIWidget
 {
-    public enum Type { Simple, Sliced, Tiled, Filled }
+    public enum Type { Simple }
 
     public UIAtlas atlas;
     public string spriteName;
@@ -50,7 +50,7 @@ public class UISlicedSprite : UISprite
 
 public class UIFont : MonoBehaviour
 {
-    public enum SymbolStyle { None, Uncolored, Colored }
+    public enum SymbolStyle { None }
 
     // x = characters in the longest line, y = number of lines.
     public Vector2 CalculatePrintedSize(string text, bool encoding, SymbolStyle symbolStyle)
@@ -90,7 +90,6 @@ public class UILabel : UIWidget
             }
             return this.mFont;
         }
-        set { this.mFont = value; }
     }
     public string processedText { get { return this.supportEncoding ? NGUITools.StripSymbols(this.mText) : this.mText; } }
 }
@@ -99,7 +98,6 @@ public class UIPanel : MonoBehaviour
 {
     public float alpha = 1f;
 
-    public Transform cachedTransform { get { return this.transform; } }
     public GameObject cachedGameObject { get { return this.gameObject; } }
 }
 
@@ -112,7 +110,7 @@ public class UISlider : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
+    public enum Arrangement { Horizontal }
 
     public Arrangement arrangement = Arrangement.Horizontal;
     public int maxPerLine;
@@ -171,12 +169,6 @@ public class UIDraggablePanel : MonoBehaviour
         }
     }
 
-    public void MoveRelative(Vector3 relative)
-    {
-        this.Remember();
-        this.transform.localPosition = this.transform.localPosition + relative;
-    }
-
     public void ResetPosition()
     {
         this.Remember();
@@ -200,37 +192,5 @@ public static class NGUITools
     public static string StripSymbols(string text)
     {
         return text == null ? "" : Symbols.Replace(text, "");
-    }
-
-    public static void SetActive(GameObject go, bool state)
-    {
-        if (go != null)
-        {
-            go.SetActive(state);
-        }
-    }
-
-    public static GameObject AddChild(GameObject parent)
-    {
-        return Attach(parent, new GameObject());
-    }
-
-    public static GameObject AddChild(GameObject parent, GameObject prefab)
-    {
-        return Attach(parent, (GameObject)UnityEngine.Object.Instantiate(prefab));
-    }
-
-    static GameObject Attach(GameObject parent, GameObject go)
-    {
-        if (parent != null)
-        {
-            Transform t = go.transform;
-            t.parent = parent.transform;
-            t.localPosition = Vector3.zero;
-            t.localRotation = Quaternion.identity;
-            t.localScale = Vector3.one;
-            go.layer = parent.layer;
-        }
-        return go;
     }
 }

@@ -10,11 +10,7 @@ public class Component : Object
     public GameObject gameObject { get; internal set; }
     public Transform transform => this.gameObject?.transform;
     public T GetComponent<T>() => this.gameObject.GetComponent<T>();
-    public Component GetComponent(Type type) => this.gameObject.GetComponent(type);
-    public T[] GetComponents<T>() => this.gameObject.GetComponents<T>();
-    public T GetComponentInChildren<T>() => this.gameObject.GetComponentInChildren<T>();
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => this.gameObject.GetComponentsInChildren<T>(includeInactive);
-    public void SendMessage(string methodName, object value = null) => this.gameObject.SendMessage(methodName, value);
 
     internal virtual void Kill() => this.destroyed = true;
 }
@@ -98,12 +94,6 @@ public class MonoBehaviour : Behaviour
         return c;
     }
 
-    public void StopCoroutine(Coroutine routine)
-    {
-        if (routine != null)
-            routine.done = true;
-    }
-
     public void StopAllCoroutines()
     {
         foreach (Coroutine c in EngineLoop.running)
@@ -161,13 +151,9 @@ public class Transform : Component, IEnumerable
 
     public Quaternion rotation { get => this.p == null ? this.localRotation : this.p.rotation * this.localRotation; set => this.localRotation = this.p == null ? value : Quaternion.Inverse(this.p.rotation) * value; }
 
-    public Vector3 eulerAngles { get => this.rotation.eulerAngles; set => this.rotation = Quaternion.Euler(value); }
-
     public Vector3 localEulerAngles { get => this.localRotation.eulerAngles; set => this.localRotation = Quaternion.Euler(value); }
 
     public Vector3 forward => this.rotation * Vector3.forward;
-    public Vector3 up => this.rotation * Vector3.up;
-    public Vector3 right => this.rotation * Vector3.right;
     public int childCount => this.children.Count;
     public Transform GetChild(int index) => this.children[index];
 
@@ -187,14 +173,11 @@ public class Transform : Component, IEnumerable
 
     public void Rotate(float xAngle, float yAngle, float zAngle) => this.localRotation *= Quaternion.Euler(xAngle, yAngle, zAngle);
 
-    public void Translate(Vector3 translation) => this.position += this.rotation * translation;
-
     public IEnumerator GetEnumerator() => this.children.ToArray().GetEnumerator();
 }
 
 public class Camera : Behaviour
 {
-    public bool orthographic = true;
     public float orthographicSize = 5f;
     public int pixelWidth => Screen.width;
     public int pixelHeight => Screen.height;
@@ -236,7 +219,6 @@ public class ParticleSystem : Component
     public bool isPlaying { get; private set; } = true;
 
     public void Play() => this.SetAll(p => p.isPlaying = true);
-    public void Stop() => this.SetAll(p => p.isPlaying = false);
     public void Clear() => this.SetAll(p => p.time = 0f);
 
     private void SetAll(Action<ParticleSystem> act)

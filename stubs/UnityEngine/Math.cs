@@ -14,14 +14,9 @@ public struct Vector2
     }
 
     public static Vector2 zero => new(0f, 0f);
-    public static Vector2 one => new(1f, 1f);
     public float magnitude => (float)Math.Sqrt(this.x * this.x + this.y * this.y);
     public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-    public static Vector2 operator +(Vector2 a, Vector2 b) => new(a.x + b.x, a.y + b.y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new(a.x - b.x, a.y - b.y);
-    public static Vector2 operator *(Vector2 a, float d) => new(a.x * d, a.y * d);
-    public static Vector2 operator /(Vector2 a, float d) => new(a.x / d, a.y / d);
-    public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0f);
     public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
     public override string ToString() => $"({this.x:F1}, {this.y:F1})";
 }
@@ -35,10 +30,6 @@ public struct Vector3
         this.x = x;
         this.y = y;
         this.z = z;
-    }
-
-    public Vector3(float x, float y) : this(x, y, 0f)
-    {
     }
 
     public static Vector3 zero => new(0f, 0f, 0f);
@@ -61,7 +52,6 @@ public struct Vector3
     public void Normalize() => this = this.normalized;
     public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
     public static Vector3 Cross(Vector3 a, Vector3 b) => new(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
     public static Vector3 Scale(Vector3 a, Vector3 b) => new(a.x * b.x, a.y * b.y, a.z * b.z);
 
@@ -74,9 +64,7 @@ public struct Vector3
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => new(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
-    public static Vector3 operator *(float d, Vector3 a) => new(a.x * d, a.y * d, a.z * d);
     public static Vector3 operator /(Vector3 a, float d) => new(a.x / d, a.y / d, a.z / d);
     public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 9.999999e-11f;
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -130,7 +118,6 @@ public struct Quaternion
             }
             return new(Wrap(ex), Wrap(ey), Wrap(ez));
         }
-        set { this = Euler(value); }
     }
 
     private static float Wrap(float a)
@@ -175,18 +162,8 @@ public struct Color
     public static Color white => new(1f, 1f, 1f);
     public static Color black => new(0f, 0f, 0f);
     public static Color red => new(1f, 0f, 0f);
-    public static Color green => new(0f, 1f, 0f);
     public static Color yellow => new(1f, 0.92156863f, 0.015686275f);
-    public static Color gray => new(0.5f, 0.5f, 0.5f);
-    public static Color clear => new(0f, 0f, 0f, 0f);
 
-    public static Color Lerp(Color a, Color b, float t)
-    {
-        t = Mathf.Clamp01(t);
-        return new(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-    }
-
-    public static Color operator *(Color c, float d) => new(c.r * d, c.g * d, c.b * d, c.a * d);
     public static Color operator /(Color c, float d) => new(c.r / d, c.g / d, c.b / d, c.a / d);
 }
 
@@ -201,32 +178,22 @@ public static class Mathf
     public const float Deg2Rad = PI / 180f;
     public const float Rad2Deg = 180f / PI;
     public static float Abs(float f) => Math.Abs(f);
-    public static int Abs(int i) => Math.Abs(i);
-    public static float Min(float a, float b) => a < b ? a : b;
-    public static int Min(int a, int b) => a < b ? a : b;
-    public static float Max(float a, float b) => a > b ? a : b;
     public static int Max(int a, int b) => a > b ? a : b;
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
     public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     public static float Clamp01(float v) => Clamp(v, 0f, 1f);
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-    public static float Sqrt(float f) => (float)Math.Sqrt(f);
     public static float Sin(float f) => (float)Math.Sin(f);
     public static float Cos(float f) => (float)Math.Cos(f);
     public static float Acos(float f) => (float)Math.Acos(f);
     public static float Asin(float f) => (float)Math.Asin(f);
     public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
-    public static float Pow(float f, float p) => (float)Math.Pow(f, p);
     public static float Floor(float f) => (float)Math.Floor(f);
     public static int FloorToInt(float f) => (int)Math.Floor(f);
     public static int RoundToInt(float f) => (int)Math.Round(f);
-    public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-    public static float Sign(float f) => f >= 0f ? 1f : -1f;
 }
 
 public static class Random
 {
     private static readonly System.Random rng = new System.Random();
     public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
-    public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 }

@@ -23,8 +23,6 @@ public class Object
 
     public static bool operator !=(Object a, Object b) => !(a == b);
 
-    public static implicit operator bool(Object o) => o != null;
-
     public override string ToString() => this.name + " (" + this.GetType().Name + ")";
 
     public static Object Instantiate(Object original)
@@ -43,18 +41,6 @@ public class Object
     }
 
     public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-    {
-        Object o = Instantiate(original);
-        Transform t = o is GameObject g ? g.transform : (o as Component)?.transform;
-        if (t != null)
-        {
-            t.position = position;
-            t.rotation = rotation;
-        }
-        return o;
-    }
 
     public static void Destroy(Object obj) => Destroy(obj, 0f);
 
@@ -172,10 +158,6 @@ public class GameObject : Object
     internal bool self = true;
     private readonly Transform _transform;
 
-    public GameObject() : this("New Game Object")
-    {
-    }
-
     public GameObject(string name)
     {
         this.name = name;
@@ -240,9 +222,7 @@ public class GameObject : Object
     }
 
     public T GetComponent<T>() => this.components.OfType<T>().FirstOrDefault();
-    public Component GetComponent(Type type) => this.components.FirstOrDefault(type.IsInstanceOfType);
     public T[] GetComponents<T>() => this.components.OfType<T>().ToArray();
-    public T GetComponentInChildren<T>() => this.GetComponentsInChildren<T>(false).FirstOrDefault();
 
     public T[] GetComponentsInChildren<T>(bool includeInactive = false)
     {

@@ -1,7 +1,6 @@
 // Plain stand-in for the Unity engine's members the game calls: time, screen, log, prefs, textures, web.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -12,20 +11,18 @@ namespace UnityEngine;
 
 public static class Time
 {
-    private static readonly Stopwatch clock = Stopwatch.StartNew();
     public static float time { get; internal set; }
     public static float deltaTime { get; internal set; }
     public static int frameCount { get; internal set; }
-    public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
 }
 
 public static class Screen
 {
-    public static int width { get; set; } = 960;
-    public static int height { get; set; } = 640;
+    public static int width { get; } = 960;
+    public static int height { get; } = 640;
 }
 
-public enum LogType { Error, Assert, Warning, Log, Exception }
+public enum LogType { Error, Warning, Log }
 
 public static class Debug
 {
@@ -36,7 +33,6 @@ public static class Debug
 
 public static class Application
 {
-    public static bool isPlaying => true;
     public static void Quit() => EngineLoop.QuitRequested = true;
 }
 
@@ -120,8 +116,6 @@ public class Texture : Object
 public class Texture2D : Texture
 {
     private Color[] pixels;
-    internal byte[] data;
-    internal bool dirty;
 
     public Texture2D(int width, int height)
     {
@@ -140,22 +134,18 @@ public class Texture2D : Texture
         if (x >= 0 && y >= 0 && x < this.width && y < this.height)
         {
             this.pixels[y * this.width + x] = color;
-            this.dirty = true;
         }
     }
 
-    public Color GetPixel(int x, int y)
+    // No renderer: the pixels stay where SetPixel put them, with nothing to upload.
+    public void Apply()
     {
-        return this.pixels.Length == 0 ? Color.clear : this.pixels[Mathf.Clamp(y, 0, this.height - 1) * this.width + Mathf.Clamp(x, 0, this.width - 1)];
     }
-
-    public void Apply() => this.dirty = false;
 
     public bool LoadImage(byte[] data)
     {
         if (data == null || data.Length == 0)
             return false;
-        this.data = data;
         if (data.Length >= 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G')
         {
             this.Resize(BigEndian(data, 16), BigEndian(data, 20));
@@ -173,11 +163,9 @@ public class WWW : IDisposable
     private readonly CancellationTokenSource cancel = new();
     private volatile bool done;
     private byte[] result = new byte[0];
-    private string fault;
 
     public WWW(string url)
     {
-        this.url = url;
         // A local file is read at once; http goes on in the background.
         Uri local;
         if (Uri.TryCreate(url, UriKind.Absolute, out local) && local.IsFile)
@@ -186,9 +174,9 @@ public class WWW : IDisposable
             {
                 this.result = File.ReadAllBytes(local.LocalPath);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                this.fault = e.Message;
+                // A failed read ends with no bytes.
             }
             this.done = true;
             return;
@@ -199,22 +187,17 @@ public class WWW : IDisposable
             {
                 using HttpResponseMessage r = await client.GetAsync(new Uri(url), this.cancel.Token);
                 this.result = await r.Content.ReadAsByteArrayAsync(this.cancel.Token);
-                if (!r.IsSuccessStatusCode)
-                    this.fault = (int)r.StatusCode + " " + r.ReasonPhrase;
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                this.fault = e.Message;
+                // A failed read ends with no bytes.
             }
             this.done = true;
         });
     }
 
-    public string url { get; private set; }
     public bool isDone => this.done;
-    public string error => this.done ? this.fault : null;
     public byte[] bytes => this.done ? this.result : new byte[0];
-    public string text => Encoding.UTF8.GetString(this.bytes);
 
     public Texture2D texture
     {
