@@ -16,7 +16,7 @@ public class UIManager
         public static readonly InterfaceType MAINUIHINT = new InterfaceType(3, typeof(UI_Hint));
         public static readonly InterfaceType MENULIST = new InterfaceType(4, typeof(UI_MenuList));
         public static readonly InterfaceType MAILSHOP = new InterfaceType(5, typeof(UI_MailShop));
-        public static readonly InterfaceType RESOURCE = new InterfaceType(6, null, "UI_Resource");
+        public static readonly InterfaceType RESOURCE = new InterfaceType(6, typeof(UI_Resource));
         public static readonly InterfaceType PLAYERINFO = new InterfaceType(7, typeof(UI_BackHome));
         public static readonly InterfaceType MAILBOX = new InterfaceType(8, typeof(UI_MailBox));
         public static readonly InterfaceType RANK = new InterfaceType(9, typeof(UI_Rank));

@@ -21,6 +21,7 @@ public class UI_BackHome : UIBase
     {
         base.Open();
         this.Refresh();
+        GlobalFunction.ReFreshMainUI(false);
     }
 
     private void Update()

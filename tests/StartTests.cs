@@ -15,6 +15,8 @@ public class StartTests
         string[] open = Main.UIManager.Screens.Where(s => s != null && s.Opened).Select(s => s.name).ToArray();
         Assert.Contains("UI_MenuList", open);
         Assert.Contains("UI_Resource", open);
+        UILabel food = GameObject.Find("UI_Resource/Lbl_Food").GetComponent<UILabel>();
+        Assert.Equal("8000/25000", food.text);
         Assert.Empty(EngineLoop.Errors);
     }
 }
