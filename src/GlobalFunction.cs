@@ -341,11 +341,11 @@ public static class GlobalFunction
     public static void ReFreshMainUI(bool all)
     {
         PlayerData save = Main.SaveData;
-        UIBase res = FindScreen(UIManager.InterfaceType.RESOURCE);
+        UIBase res = Main.UIManager.Find(UIManager.InterfaceType.RESOURCE);
         SetLabel(res, "Lbl_Food", string.Format("{0}/{1}", save.Food, save.MaxFood));
         SetLabel(res, "Lbl_Stone", string.Format("{0}/{1}", save.Stone, save.MaxStone));
         SetLabel(res, "Lbl_Gold", save.Gold.ToString());
-        UIBase info = FindScreen(UIManager.InterfaceType.PLAYERINFO);
+        UIBase info = Main.UIManager.Find(UIManager.InterfaceType.PLAYERINFO);
         SetLabel(info, "Lbl_Lv", string.Format("Lv.{0}", save.Lv));
         SetLabel(info, "Lbl_Exp", string.Format("{0}/{1}", save.Exp, save.MaxExp));
         if (all)
@@ -387,13 +387,13 @@ public static class GlobalFunction
         {
             return icon.position;
         }
-        UIBase res = FindScreen(UIManager.InterfaceType.RESOURCE);
+        UIBase res = Main.UIManager.Find(UIManager.InterfaceType.RESOURCE);
         return res == null ? Vector3.zero : res.transform.position;
     }
 
     private static Transform GetUIMainIcon(int kind)
     {
-        UIBase res = FindScreen(UIManager.InterfaceType.RESOURCE);
+        UIBase res = Main.UIManager.Find(UIManager.InterfaceType.RESOURCE);
         if (res == null)
         {
             return null;
@@ -408,12 +408,6 @@ public static class GlobalFunction
             return res.transform.FindChild("Sprite_Gold");
         }
         return null;
-    }
-
-    private static UIBase FindScreen(UIManager.InterfaceType type)
-    {
-        UIManager ui = Main.UIManager;
-        return ui == null ? null : ui.Screens.Find(s => s != null && s.name == type.Name);
     }
 
     private static void SetLabel(UIBase screen, string child, string text)

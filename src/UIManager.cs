@@ -117,7 +117,7 @@ public class UIManager
         return null;
     }
 
-    private UIBase Find(InterfaceType type)
+    public UIBase Find(InterfaceType type)
     {
         this.Screens.RemoveAll(s => s == null);
         return this.Screens.Find(s => s.name == type.Name);
