@@ -13,11 +13,6 @@ public class KakaoTests
         get { return KakaoManage.Instance; }
     }
 
-    private static void Start()
-    {
-        TestGame.Start();
-    }
-
     private static UI_Kakao OpenKakaoUI()
     {
         Main.UIManager.ShowGameUI(UIManager.InterfaceType.KAKAO.UIIndex, true);
@@ -28,11 +23,6 @@ public class KakaoTests
     {
         Transform mb = Main.UIManager.UIMessageBox.transform;
         return mb.Find("Pnl_MB/Lbl_Title").GetComponent<UILabel>().text + "|" + mb.Find("Pnl_MB/Lbl_Message").GetComponent<UILabel>().text;
-    }
-
-    private static GamePlayer Player(int id)
-    {
-        return ((GameServer)Main.NetManage.Server).Data.Players.First(p => p.UserID == id);
     }
 
     // Frames until the avatar downloads are done.
@@ -49,7 +39,7 @@ public class KakaoTests
     [Fact]
     public void SignsInAndKeepsOnlyFreshGameMessages()
     {
-        Start();
+        TestGame.Start();
 
         Assert.Equal("91000001", K.SelfInfo.ID);
         Assert.Equal(new[] { "Minji", "Seojun" }, K.IFriendInApp_Info.Select(f => f.Name));
@@ -74,7 +64,7 @@ public class KakaoTests
     [Fact]
     public void InviteStatusesShowTheirMessageBoxes()
     {
-        Start();
+        TestGame.Start();
         UI_Kakao ui = OpenKakaoUI();
         int food = Main.SaveData.Food;
 
@@ -96,7 +86,7 @@ public class KakaoTests
         Assert.Contains("91000002", ui.DisabledIDs);
         EngineLoop.Step();
         Assert.Equal(food + 300, Main.SaveData.Food);
-        Assert.Equal(1, Player(10001).Invites);
+        Assert.Equal(1, TestGame.Player(10001).Invites);
 
         // Signed out, the service's own message is shown under "Kakao".
         Main.SystemFile.OnlineTime = 5;
@@ -112,7 +102,7 @@ public class KakaoTests
     [Fact]
     public void GiftGoesOutEncodedUnlessTheFriendBlocksMessages()
     {
-        Start();
+        TestGame.Start();
         UI_Kakao ui = OpenKakaoUI();
 
         K.Kakao_SendGiftMsg("91000003", 10003);
@@ -129,14 +119,14 @@ public class KakaoTests
         Assert.Equal(new[] { 10002 }, Main.SaveData.KKGiftBox.PlayerID);
         Assert.Equal(new[] { "91000002" }, ui.DisabledIDs);
         EngineLoop.Step();
-        Assert.Equal(new[] { 10001 }, Player(10002).GiftsFrom);
+        Assert.Equal(new[] { 10001 }, TestGame.Player(10002).GiftsFrom);
         Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
     public void OnlyTheFirstSetLoginHandlerRunsPerSignIn()
     {
-        Start();
+        TestGame.Start();
         List<string> calls = new List<string>();
         K.SosicalLoginFinish += () => calls.Add("action");
         K.OnLoginGame = t => calls.Add("login");
@@ -162,7 +152,7 @@ public class KakaoTests
     [Fact]
     public void InAppFriendsNotInRankAreDroppedAndSelfAdded()
     {
-        Start();
+        TestGame.Start();
         TFB_FriendInfo[] invite = K.IFriendInvite_Info;
 
         K.IDelInAppFriends_NotInRank(new long[] { 91000002, 91000007 });
@@ -193,7 +183,7 @@ public class KakaoTests
     [Fact]
     public void InviteFriendsGetSlotsAndAvatarsWithTheBlankForAnEmptyUrl()
     {
-        Start();
+        TestGame.Start();
         K.IGetInviteFriends();
         TFB_FriendInfo[] closed = K.IFriendInvite_Info;
         Assert.Same(K.EmptyHeadIcon, closed[0].Avatar);
@@ -220,7 +210,7 @@ public class KakaoTests
     [Fact]
     public void FirstPostIsSentOnceAndLoginEntriesLeaveKakao()
     {
-        Start();
+        TestGame.Start();
         int gold = Main.SaveData.Gold;
 
         K.IPost(8, 1, 2, 3);

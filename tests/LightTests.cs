@@ -14,11 +14,6 @@ public class LightTests
         public void Update() { this.Updates++; }
     }
 
-    private static void Start()
-    {
-        TestGame.Start();
-    }
-
     private static IList List(string name)
     {
         return (IList)typeof(RenderManage).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Main.RenderManager);
@@ -35,7 +30,7 @@ public class LightTests
     [Fact]
     public void ResourceLightFliesToTheBarRunsItsCallbackOnceAndLeaves()
     {
-        Start();
+        TestGame.Start();
         Vector3 target = GlobalFunction.Get_UIMain_Position(1);
         Vector3 start = new Vector3(300f, 200f, 0f) + GlobalFunction.MainCamera.transform.forward * -200;
         int calls = 0;
@@ -71,7 +66,7 @@ public class LightTests
     [Fact]
     public void UnknownIdMakesNothingAndRestartDestroysOnlyListedLights()
     {
-        Start();
+        TestGame.Start();
         GameObject parent = new GameObject("Parent");
         Vector3 at = new Vector3(10f, 20f, 0f);
         Assert.Null(Main.RenderManager.ShowLightObject(0, 0, at, at, 10));
@@ -97,7 +92,7 @@ public class LightTests
     [Fact]
     public void FramesLoopOrEndByLoopTypeAndAFollowerTracksItsTarget()
     {
-        Start();
+        TestGame.Start();
         RenderContral target = new RenderContral();
         target.Position = new Vector3(50f, 60f, 0f);
         Vector3 at = new Vector3(5f, 5f, 0f);
@@ -126,7 +121,7 @@ public class LightTests
     [Fact]
     public void StraightAndParabolaFlightsLandAfterFlyFrameOnce()
     {
-        Start();
+        TestGame.Start();
         // Sprites are pixel-perfect (whole units): 10 frames of (10, 5, 0) from start - 1 to target - 1.
         Vector3 start = new Vector3(1f, 1f, 1f), target = new Vector3(102f, 52f, 2f);
         int straightCalls = 0, arcCalls = 0;
@@ -163,7 +158,7 @@ public class LightTests
     [Fact]
     public void LocateArrivalRestartsOrEndsByLoopType()
     {
-        Start();
+        TestGame.Start();
         GameObject parent = new GameObject("Parent");
         // World mode (MoveKind 1): the main camera's point (580, 370) is (100, 50) under the UI camera.
         Vector3 target = new Vector3(580f, 370f, 0f), start = new Vector3(140.02f, 50f, 0f);

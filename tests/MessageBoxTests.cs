@@ -13,14 +13,9 @@ public class MessageBoxTests
         EngineLoop.Run(2);
     }
 
-    static void Start()
-    {
-        TestGame.Start();
-    }
-
     static void Open()
     {
-        Start();
+        TestGame.Start();
         Main.UIManager.ShowGameUI(UIManager.InterfaceType.MESSAGEBOX.UIIndex, true);
     }
 
@@ -45,7 +40,7 @@ public class MessageBoxTests
     [Fact]
     public void OkActionRunsOnceAndClosesTheBox()
     {
-        Start();
+        TestGame.Start();
         int runs = 0;
         GlobalFunction.MessageBox("T", "M", () => runs++, 0);
         Assert.True(Box.Opened);
@@ -60,7 +55,7 @@ public class MessageBoxTests
     [Fact]
     public void OkQueueRunsOneActionPerClickInOrderAndAWaitingBoostKeepsTheBox()
     {
-        Start();
+        TestGame.Start();
         List<int> runs = new List<int>();
         GlobalFunction.MessageBox("T", "M", () => runs.Add(1), 0);
         GlobalFunction.MessageBox("T", "M", () => runs.Add(2), 0);
@@ -83,7 +78,7 @@ public class MessageBoxTests
     [Fact]
     public void CancelHandlersAddedUnderEachNameAccumulateAndCloseClearsThem()
     {
-        Start();
+        TestGame.Start();
         List<string> runs = new List<string>();
         GlobalFunction.MessageBox("T", "M", () => runs.Add("ok"));
         Box.Setup("T", "M", "A", "B", null, () => runs.Add("a"));
@@ -198,7 +193,7 @@ public class MessageBoxTests
     [Fact]
     public void DiamondShortageTextOpensTheStoreAtItsDiamondsUnlessSuppressedOnce()
     {
-        Start();
+        TestGame.Start();
         UI_MessageBox.Dont_Open_Shop = true;
         GlobalFunction.MessageBox("T", "鑽石不足");
         Click("Pnl_MB/Btn_OK");

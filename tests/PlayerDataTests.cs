@@ -277,7 +277,7 @@ public class PlayerDataTests
     public void MainDataClonesItsContainers()
     {
         PlayerData pd = Start();
-        RNet_MainInfo info = ((GameServer)Main.NetManage.Server).Data.Players[0].Info;
+        RNet_MainInfo info = TestGame.Player(10001).Info;
         pd.WriteMainData(ref info);
         info.TroopS.Quant[1] = 99;
         info.Map.BuildS[0].LV = 9;

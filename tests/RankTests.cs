@@ -6,15 +6,9 @@ using Entry = MainSceneManager.VisitCityPlayerDataBase;
 public class RankTests
 {
     static MainSceneManager Msm { get { return Main.MainSceneManager; } }
-    static GamePlayer Player(int id) { return ((GameServer)Main.NetManage.Server).Data.Players.First(p => p.UserID == id); }
     static string[] Open() { return Main.UIManager.Screens.Where(s => s != null && s.Opened).Select(s => s.name).ToArray(); }
     static RNet_Rank R(int id, string name, int points, int rank) { return new RNet_Rank { UserID = id, GameName = name, PointS = points, Rank = rank, Lv = 1, DragonLv = 1 }; }
     static Entry E(int id, int score, int rank) { return new Entry { ID = id, name = "P" + id, score = score, rankNumber = rank }; }
-
-    static void StartClean()
-    {
-        TestGame.Start();
-    }
 
     static void Glory()
     {
@@ -26,14 +20,14 @@ public class RankTests
     static void Visit(MainSceneManager.EnumVisitByUI from, int id)
     {
         Msm.visitByUI = from;
-        Msm.CatchVisitDataFromServer_And_Go_to_VisitCity(new RNet_Friend { UserID = id, Map = id == 99999 ? new RDBMap() : Player(id).Info.Map });
+        Msm.CatchVisitDataFromServer_And_Go_to_VisitCity(new RNet_Friend { UserID = id, Map = id == 99999 ? new RDBMap() : TestGame.Player(id).Info.Map });
         EngineLoop.Run(3);
     }
 
     [Fact]
     public void GlobalRankAnswerPlacesThePlayerOnItsPage()
     {
-        StartClean();
+        TestGame.Start();
         for (int i = 0; i < 20; i++)
         {
             ((GameServer)Main.NetManage.Server).Data.Players.Add(new GamePlayer { UserID = 20000 + i, Name = "P" + i, Info = new RNet_MainInfo { Lv = 3, PointS = 1010 + 50 * i, Map = new RDBMap() } });
@@ -54,7 +48,7 @@ public class RankTests
     [Fact]
     public void MissingPlayerWhoOutscoresTheLastEntryTakesItsPlace()
     {
-        StartClean();
+        TestGame.Start();
         RNet_Rank[] rankS = { R(1, "A", 3000, 1), R(2, "B", 2000, 2), R(3, "C", 1000, 3) };
         Msm.CatchRankDataFromServer(0, rankS, 3, 40, new long[0]);
         Assert.Equal(new[] { 1, 2, 10001 }, Msm.VisitCityPlayerData.Select(d => d.ID));
@@ -72,7 +66,7 @@ public class RankTests
     [Fact]
     public void EventOverloadPutsThePlayerAboveTies()
     {
-        StartClean();
+        TestGame.Start();
         Main.SaveData.GloryScore = 300;
         Glory();
         Entry[] d = Msm.VisitCityPlayerGloriousBattleData;
@@ -94,7 +88,7 @@ public class RankTests
     [Fact]
     public void ListsOfOneEntry()
     {
-        StartClean();
+        TestGame.Start();
         foreach (GamePlayer p in ((GameServer)Main.NetManage.Server).Data.Players.Where(p => p.UserID != 10002))
         {
             p.Info.GloryScore = 0;
@@ -127,7 +121,7 @@ public class RankTests
     [Fact]
     public void FriendsListHasAnExtraSlotForThePlayer()
     {
-        StartClean();
+        TestGame.Start();
         Main.SaveData.Points = 2000;
         KakaoManage.Instance.SendIdCacheData();
         EngineLoop.Run(2);
@@ -151,12 +145,12 @@ public class RankTests
     [Fact]
     public void VisitShowsTheListedPlayersCityAndTakesItsTouches()
     {
-        StartClean();
+        TestGame.Start();
         KakaoManage.Instance.SendIdCacheData();
         Main.UIManager.ShowGameUI(UIManager.InterfaceType.RANK.UIIndex, true);
         Main.NetManage.SendMsg_010_001(0);
         EngineLoop.Run(2);
-        Player(10002).Info.Map.BuildS.First(b => b.ID == 103).LV = 7;
+        TestGame.Player(10002).Info.Map.BuildS.First(b => b.ID == 103).LV = 7;
         UI_Rank.CurrentUnitList = UI_Rank.UnitTypes.Global;
         Visit(MainSceneManager.EnumVisitByUI.Rank, 10002);
 
@@ -186,7 +180,7 @@ public class RankTests
     [Fact]
     public void VisitIsCancelledForAnIdNotInTheList()
     {
-        StartClean();
+        TestGame.Start();
         Main.UIManager.ShowGameUI(UIManager.InterfaceType.RANK.UIIndex, true);
         Main.NetManage.SendMsg_010_001(0);
         EngineLoop.Run(2);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -33,5 +34,11 @@ public static class TestGame
             EngineLoop.Step();
         }
         EngineLoop.Run(60);
+    }
+
+    // The server stand-in's record of a player.
+    public static GamePlayer Player(int id)
+    {
+        return ((GameServer)Main.NetManage.Server).Data.Players.First(p => p.UserID == id);
     }
 }
