@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 
 // The game's requests to its server, and where each answer goes.
@@ -133,6 +134,13 @@ public class NetManage : MobileNetBase
         pd.GetSimpleReward(total);
     }
 
+    // The city after sign-in: entered, then the announcement is shown.
+    private static IEnumerator EnterCity()
+    {
+        yield return Main.MainSceneManager.MainModeCoroutine();
+        Main.MainSceneManager.ShowAnnoundementMsg();
+    }
+
     protected override void OnAnswer(string code, object[] a)
     {
         PlayerData pd = Main.SaveData;
@@ -148,8 +156,11 @@ public class NetManage : MobileNetBase
             RNet_MainInfo info = (RNet_MainInfo)a[1];
             pd.WriteMainData(ref info);
             pd.GuildInfo = (RNet_GuildInfo)a[4];
+            AnnouncementInfo news = (AnnouncementInfo)a[7];
+            Main.Announcement_Info.Title = news == null ? null : news.Title;
+            Main.Announcement_Info.Message = news == null ? null : news.Message;
             pd.GameStart = true;
-            Main.MainSceneManager.MainMode();
+            Main.MainCoroutine(EnterCity());
             break;
         case "001_031":
             pd.WriteAccountData((RNet_Account)a[0]);

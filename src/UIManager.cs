@@ -30,6 +30,13 @@ public class UIManager
         public static readonly InterfaceType EVENTSIGN = new InterfaceType(17, null, "UI_EventSign");
         public static readonly InterfaceType BARRACKSLIST = new InterfaceType(18, typeof(UI_Troop));
         public static readonly InterfaceType EVENTRANK = new InterfaceType(19, typeof(UI_EventRank));
+        public static readonly InterfaceType MISSIONDETAIL = new InterfaceType(20, typeof(UI_MissionDetail));
+        public static readonly InterfaceType BATTLEFINISHHINT = new InterfaceType(21, typeof(UI_BattleFinishHint));
+        public static readonly InterfaceType ENDBUILDING = new InterfaceType(22, typeof(UI_EndBuilding));
+        public static readonly InterfaceType LVUPDETAIL = new InterfaceType(23, typeof(UI_LvupDetail));
+        public static readonly InterfaceType GENERALCOMMON = new InterfaceType(24, typeof(UI_GeneralCommon));
+        public static readonly InterfaceType CHALLENGE = new InterfaceType(25, typeof(UI_Challenge));
+        public static readonly InterfaceType PVPLOSEMESSAGE = new InterfaceType(26, typeof(UI_PvP_LoseMessage));
         public static readonly InterfaceType KAKAO = new InterfaceType(28, typeof(UI_Kakao));
         public static readonly InterfaceType RECOVERTROOP = new InterfaceType(29, typeof(UI_RecoverTroop));
         public static readonly InterfaceType BATTLEMUTUAL = new InterfaceType(30, typeof(UI_BattleMutual));

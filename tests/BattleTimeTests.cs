@@ -163,7 +163,7 @@ public class BattleTimeTests
         hud = OpenHud(FightDataManage.Kind.Replay, UI_BattleTime.STYLE_REPLAY);
         UICamera.Click(hud.Btn_EndBattle_Delegate.gameObject);
         Assert.False(hud.Opened);
-        Assert.Null(Main.UIManager.UIMessageBox);
+        Assert.False(Main.UIManager.UIMessageBox.Opened);
         Assert.False(Main.FightDataManager.InBattle);
         Assert.Empty(EngineLoop.Errors);
     }

@@ -277,6 +277,23 @@ public class MessageBoxTests
     }
 
     [Fact]
+    public void AskOkPassesTheMaterialGeneralsSkillsOnThroughTheGeneralScreen()
+    {
+        Open();
+        RDBGeneralSpace[] bag = Main.SaveData.GeneralBag.GeneralS;
+        bag[2] = new RDBGeneralSpace(2) { GeneralID = 1, Lv = 1, SkillS = new RSkill[2] };
+        Main.UIManager.ShowGameUI(UIManager.InterfaceType.GENERALCOMMON.UIIndex, false);
+        Main.UIManager.UIGeneralCommon.TargetIndex = 1;
+        Main.UIManager.UIGeneralCommon.MaterialIndex = 2;
+        Box.SetAskUI(2);
+        Click("Pnl_Ask/Sprite_AskOk");
+        Assert.Equal(2, bag[1].SkillS.Length);
+        Assert.Equal(0, bag[2].GeneralID);
+        Assert.False(Box.Opened);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void SkillSettingMovesTheChosenSkillToASlotAndBackKeepsIt()
     {
         try

@@ -11,7 +11,8 @@ using Xunit;
 // Main, and frames until the city is entered.
 public static class TestGame
 {
-    public static void Start()
+    // The announcement shown after sign-in is closed, as a player does, unless it is to be read.
+    public static void Start(bool closeAnnouncement = true)
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt"));
         PlayerPrefs.DeleteAll();
@@ -34,6 +35,10 @@ public static class TestGame
             EngineLoop.Step();
         }
         EngineLoop.Run(60);
+        if (closeAnnouncement)
+        {
+            UICamera.Click(GameObject.Find("UI_MessageBox/Pnl_MB/Btn_OK"));
+        }
     }
 
     // The server stand-in's record of a player.

@@ -41,6 +41,8 @@ public class GameServer : IGameServer
         public Dictionary<byte, SaleResourceData[]> Sales = new Dictionary<byte, SaleResourceData[]>();
         // Rewards by request code, credited each time that request comes.
         public Dictionary<string, RNet_SimpleReward> Rewards = new Dictionary<string, RNet_SimpleReward>();
+        // The announcement the login answer carries (none without it).
+        public AnnouncementInfo Announcement;
     }
 
     public static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true, ReadCommentHandling = JsonCommentHandling.Skip, Converters = { new Bytes() } };
@@ -117,7 +119,7 @@ public class GameServer : IGameServer
                 return null;
             }
             this._Self.KakaoName = (string)a[2] ?? this._Self.KakaoName;
-            return new object[] { this.Account(this._Self), this._Self.Info, this._Self.UserID, this.Now, this.GuildOf(this._Self), this.Data.IP, this.Data.Port };
+            return new object[] { this.Account(this._Self), this._Self.Info, this._Self.UserID, this.Now, this.GuildOf(this._Self), this.Data.IP, this.Data.Port, this.Data.Announcement };
         }
         GamePlayer me = this._Self;
         if (me == null)
