@@ -69,6 +69,12 @@ public class NetManage : MobileNetBase
         this.Send("010_001", kind);
     }
 
+    // The city of the player with this ID, for a visit.
+    public void SendMsg_010_002(int playerID)
+    {
+        this.Send("010_002", playerID);
+    }
+
     // The rank of the friends with these Kakao IDs.
     public void SendMsg_010_005(byte kind, ushort count, long[] kakaoIDs)
     {
@@ -221,7 +227,18 @@ public class NetManage : MobileNetBase
             else
             {
                 Main.MainSceneManager.CatchRankDataFromServer((byte)UI_Rank.UnitTypes.Facebook, friendS, friendS.Length, (int)a[2], (long[])a[1]);
+                if (Main.UIManager.UIRank != null && UI_Rank.CurrentUnitList == UI_Rank.UnitTypes.Facebook)
+                {
+                    Main.UIManager.UIRank.TabUnitTable(UI_Rank.UnitTypes.Facebook);
+                }
+                if (Main.UIManager.UIKakao != null && Main.UIManager.UIKakao.Opened)
+                {
+                    Main.UIManager.UIKakao.UpdateContent();
+                }
             }
+            break;
+        case "010_002":
+            Main.MainSceneManager.CatchVisitDataFromServer_And_Go_to_VisitCity((RNet_Friend)a[0]);
             break;
         case "016_002_004":
             RDBGeneralSpace awoken = (RDBGeneralSpace)a[0];

@@ -96,7 +96,8 @@ public class UIBase : MonoBehaviour
     }
 
     // Shows one label per line under the named child (made if missing); spare labels are hidden.
-    protected List<UILabel> ShowLines(string parentName, IList<string> lines)
+    // With a handler, each shown line is a button raising it, with the line's index as Tag.
+    protected List<UILabel> ShowLines(string parentName, IList<string> lines, UIButtonDelegate.eventHandler onClick = null)
     {
         Transform parent = this.transform.Find(parentName);
         if (parent == null)
@@ -116,7 +117,25 @@ public class UIBase : MonoBehaviour
         {
             labels[i].gameObject.SetActive(i < lines.Count);
             labels[i].text = i < lines.Count ? lines[i] : string.Empty;
+            if (onClick != null)
+            {
+                UIButtonDelegate button = labels[i].GetComponent<UIButtonDelegate>();
+                if (button == null)
+                {
+                    button = labels[i].gameObject.AddComponent<UIButtonDelegate>();
+                }
+                button.Tag = i;
+                button.OnClick_Event = onClick;
+            }
         }
         return labels;
+    }
+
+    // The click relay of the child at path, now raising handler.
+    protected UIButtonDelegate SetButton(string path, UIButtonDelegate.eventHandler onClick)
+    {
+        UIButtonDelegate button = this.transform.Find(path).GetComponent<UIButtonDelegate>();
+        button.OnClick_Event = onClick;
+        return button;
     }
 }

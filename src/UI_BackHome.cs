@@ -1,11 +1,18 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 // The player info panel (its level labels are written by GlobalFunction.ReFreshMainUI); while
-// visiting it names the visited player, with the way back home.
+// visiting it names the visited player, with the button back home.
 public class UI_BackHome : UIBase
 {
     public MainSceneManager.VisitCityPlayerDataBase VisitData;
     public List<string> Lines = new List<string>();
+    private GameObject BackHomeButton;
+
+    private void Awake()
+    {
+        this.BackHomeButton = this.SetButton("Btn_BackHome", delegate { Main.MainSceneManager.MainMode(); }).gameObject;
+    }
 
     public void SetvisitCityData(MainSceneManager.VisitCityPlayerDataBase data)
     {
@@ -31,6 +38,7 @@ public class UI_BackHome : UIBase
 
     private void Refresh()
     {
+        this.BackHomeButton.SetActive(Main.GameStatus == EGameStatus.VisitCity);
         this.Lines.Clear();
         if (this.VisitData != null && Main.GameStatus != EGameStatus.Main)
         {

@@ -16,6 +16,19 @@ public class UI_MenuList : UIBase
     private float MoveEndTime;
     private readonly List<Action> DoMoveEndEvents = new List<Action>();
 
+    // The first row's items open the ranks, the Kakao friends and the mail box.
+    private void Awake()
+    {
+        this.OpenOnClick("Item0_0", UIManager.InterfaceType.RANK);
+        this.OpenOnClick("Item0_1", UIManager.InterfaceType.KAKAO);
+        this.OpenOnClick("Item0_2", UIManager.InterfaceType.MAILBOX);
+    }
+
+    private void OpenOnClick(string item, UIManager.InterfaceType screen)
+    {
+        this.SetButton(item, delegate { Main.UIManager.ShowGameUI(screen.UIIndex, true); });
+    }
+
     public static void SetUIStyle(int style)
     {
         Style = style;

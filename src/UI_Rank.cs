@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// The global and friends' ranks, a page of 20 at a time, from the lists the city keeps.
+// The global and friends' ranks, a page of 20 at a time, from the lists the city keeps. A row's
+// click visits its player; the glory rank opens from here.
 public class UI_Rank : UIBase
 {
     public enum UnitTypes
@@ -15,10 +16,46 @@ public class UI_Rank : UIBase
     public int pageTotalLenth;
     public int CurrentPage;
     public List<string> Lines = new List<string>();
+    private List<MainSceneManager.VisitCityPlayerDataBase> Rows = new List<MainSceneManager.VisitCityPlayerDataBase>();
 
     private void Awake()
     {
         this.UnitListPanel_DraggablePanel = this.transform.Find("UnitListPanel").GetComponent<UIDraggablePanel>();
+        this.SetButton("Btn_Global", delegate { this.ShowTab(UnitTypes.Global); });
+        this.SetButton("Btn_Friends", delegate { this.ShowTab(UnitTypes.Facebook); });
+        this.SetButton("Btn_PrevPage", this.OnPageClick).Tag = -1;
+        this.SetButton("Btn_NextPage", this.OnPageClick).Tag = 1;
+        this.SetButton("Btn_Glory", delegate { Main.UIManager.ShowGameUI(UIManager.InterfaceType.EVENTRANK.UIIndex, true); });
+    }
+
+    public override void Open()
+    {
+        base.Open();
+        this.ShowTab(UnitTypes.Global);
+    }
+
+    // A list not held yet is asked for; its answer shows it.
+    private void ShowTab(UnitTypes type)
+    {
+        if (type == UnitTypes.Global && Main.MainSceneManager.VisitCityPlayerData == null)
+        {
+            Main.NetManage.SendMsg_010_001(NetManage.RANK_POINTS);
+        }
+        else if (type == UnitTypes.Facebook && Main.MainSceneManager.VisitCityPlayerFacebookData == null)
+        {
+            KakaoManage.Instance.SendIdCacheData();
+        }
+        this.TabUnitTable(type);
+    }
+
+    private void OnPageClick(object sender, object e)
+    {
+        int page = this.CurrentPage + ((UIButtonDelegate)sender).Tag;
+        if (page >= 0 && page < this.pageTotalLenth)
+        {
+            this.CurrentPage = page;
+            this.Invaild_function();
+        }
     }
 
     private MainSceneManager.VisitCityPlayerDataBase[] Data
@@ -43,21 +80,39 @@ public class UI_Rank : UIBase
     // Redraws the current page from the current list (empty when there is none).
     public void Invaild_function()
     {
-        this.Lines = PageLines(this.Data, this.CurrentPage);
-        this.ShowLines("UnitListPanel", this.Lines);
+        this.Rows = PageRows(this.Data, this.CurrentPage);
+        this.Lines = PageLines(this.Rows);
+        this.ShowLines("UnitListPanel", this.Lines, this.OnRowClick);
     }
 
-    public static List<string> PageLines(MainSceneManager.VisitCityPlayerDataBase[] data, int page)
+    private void OnRowClick(object sender, object e)
     {
-        List<string> lines = new List<string>();
+        Visit(this.Rows[((UIButtonDelegate)sender).Tag], MainSceneManager.EnumVisitByUI.Rank);
+    }
+
+    public static List<MainSceneManager.VisitCityPlayerDataBase> PageRows(MainSceneManager.VisitCityPlayerDataBase[] data, int page)
+    {
+        List<MainSceneManager.VisitCityPlayerDataBase> rows = new List<MainSceneManager.VisitCityPlayerDataBase>();
         int start = page * MainSceneManager.ONEPAGE_20CONTENTS;
         for (int i = start; data != null && i < data.Length && i < start + MainSceneManager.ONEPAGE_20CONTENTS; i++)
         {
             if (data[i] != null)
             {
-                lines.Add(string.Format("{0}. {1} Lv{2} {3}", data[i].rankNumber, data[i].name, data[i].LV, data[i].score));
+                rows.Add(data[i]);
             }
         }
-        return lines;
+        return rows;
+    }
+
+    public static List<string> PageLines(List<MainSceneManager.VisitCityPlayerDataBase> rows)
+    {
+        return rows.ConvertAll(d => string.Format("{0}. {1} Lv{2} {3}", d.rankNumber, d.name, d.LV, d.score));
+    }
+
+    // Asks for the player's city; the answer starts the visit from the list the row was in.
+    public static void Visit(MainSceneManager.VisitCityPlayerDataBase row, MainSceneManager.EnumVisitByUI from)
+    {
+        Main.MainSceneManager.visitByUI = from;
+        Main.NetManage.SendMsg_010_002(row.ID);
     }
 }

@@ -36,57 +36,90 @@ public class KakaoTests
         Assert.True(done());
     }
 
+    // A player's click on the named object, then the frames in which the answers come.
+    private static void Click(string path)
+    {
+        UICamera.Click(GameObject.Find(path));
+        EngineLoop.Run(2);
+    }
+
     [Fact]
-    public void SignsInAndKeepsOnlyFreshGameMessages()
+    public void PlayerInvitesGivesGiftsAndAcceptsGameMessagesFromTheMenuBar()
     {
         TestGame.Start();
-
         Assert.Equal("91000001", K.SelfInfo.ID);
         Assert.Equal(new[] { "Minji", "Seojun" }, K.IFriendInApp_Info.Select(f => f.Name));
-        Assert.Equal(new[] { "Hana", "Dohyun" }, K.IFriendInvite_Info.Select(f => f.Name));
-        Main.UIManager.ShowGameUI(UIManager.InterfaceType.MAILBOX.UIIndex, true);
         // The server stand-in's clock is pinned; the Kakao stand-in's messages are dated from the real clock.
         Main.SaveData.ServerTime = DateTime.UtcNow.AddHours(8);
-        K.Kakao_LoadGameMessage();
+        int food = Main.SaveData.Food;
 
-        Assert.Equal(new[] { "KM-1001" }, K.GiftMessage_Dic.Keys);
+        Click("UI_MenuList/Item0_1");
+        UI_Kakao ui = Main.UIManager.UIKakao;
+        Assert.Equal(new[] { "Hana", "Dohyun" }, ui.Lines);
+        Assert.Equal(new[] { "Minji", "Seojun" }, ui.GiftLines);
+        Click("UI_Kakao/FriendList/Row0");
+        Assert.Equal(new[] { "Hana (sent)", "Dohyun" }, ui.Lines);
+        Assert.Equal(food + 300, Main.SaveData.Food);
+        Click("UI_Kakao/FriendList/Row0");
+        Assert.Single(KakaoSettings.SentMessages);
+
+        // The gift carries the player ID XORed; a friend who blocks messages refuses it.
+        Click("UI_Kakao/GiftList/Row0");
+        KakaoSentMessage gift = KakaoSettings.SentMessages.Last();
+        Assert.Equal(10002, int.Parse(Encoding.UTF8.GetString(gift.data)) ^ 584936);
+        Assert.NotEqual("10002", Encoding.UTF8.GetString(gift.data));
+        Assert.Equal(new[] { "Minji (sent)", "Seojun" }, ui.GiftLines);
+        Assert.Equal(new[] { 10002 }, Main.SaveData.KKGiftBox.PlayerID);
+        Assert.Equal(new[] { 10001 }, TestGame.Player(10002).GiftsFrom);
+        Click("UI_Kakao/GiftList/Row1");
+        Assert.Equal(CONSTSTRING.KAKAO_GIFT_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_16, Box());
+        Click("UI_MessageBox/Pnl_MB/Btn_OK");
+
+        // Only fresh messages are listed; the stale one is accepted away.
+        Click("UI_MenuList/Item0_2");
+        UI_MailBox mail = Main.UIManager.UIMailBox;
+        Assert.Equal(new[] { "Minji x1", "Seojun x2" }, mail.Lines);
         Assert.Equal(10002, K.GiftMessage_Dic["KM-1001"].GameID);
-        Assert.Equal(new[] { "Minji x1" }, Main.UIManager.UIMailBox.Lines);
-        K.Kakao_LoadGameMessage();
         Assert.False(KakaoGameMessages.Instance.gameMessages.ContainsKey("KM-1002"));
-        K.Kakao_AcceptGameMessage(false, "KM-1001");
+        Click("UI_MailBox/MailListPanel/Row0");
+        Assert.Equal(new[] { "Seojun x2" }, mail.Lines);
+        Click("UI_MailBox/Btn_AcceptAll");
         Assert.Empty(K.GiftMessage_Dic);
-        Assert.Empty(Main.UIManager.UIMailBox.Lines);
+        Assert.Empty(mail.Lines);
         RunUntil(() => K.SelfInfo.Avatar != null);
         Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
-    public void InviteStatusesShowTheirMessageBoxes()
+    public void RefusedSendsShowTheirMessageBoxes()
     {
         TestGame.Start();
         UI_Kakao ui = OpenKakaoUI();
-        int food = Main.SaveData.Food;
 
-        K.IInviteFriends(0, "tag", new[] { "91000005" });
-        Assert.Equal(CONSTSTRING.KAKAO_INVITE_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_32, Box());
+        K.Kakao_SendGiftMsg("91000002", 10002);
+        K.Kakao_SendGiftMsg("91000002", 10002);
+        Assert.Equal(CONSTSTRING.KAKAO_GIFT_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_14, Box());
         K.IInviteFriends(0, "tag", new[] { "99999999" });
         Assert.Equal(CONSTSTRING.KAKAO_INVITE_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_31, Box());
         K.IInviteFriends(0, "tag", new[] { "91000003" });
         Assert.Equal(CONSTSTRING.KAKAO_INVITE_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_16, Box());
-        Assert.Equal(new[] { "91000005", "99999999", "91000003" }, ui.DisabledIDs);
-        Assert.Equal(new[] { "Hana", "Dohyun (sent)" }, ui.Lines);
+        Assert.Equal(new[] { "91000002", "99999999", "91000003" }, ui.DisabledIDs);
 
-        // Success: only the first ID is sent to, every ID's button goes, and 015_003 is rewarded.
-        K.IInviteFriends(0, "tag", new[] { "91000004", "91000002" });
-        KakaoSentMessage sent = KakaoSettings.SentMessages.Single();
+        // Success: only the first ID is sent to and every ID's button goes; a second invite is too soon.
+        K.IInviteFriends(0, "tag", new[] { "91000005", "91000004" });
+        KakaoSentMessage sent = KakaoSettings.SentMessages.Last();
         Assert.Equal("invite", sent.kind);
-        Assert.Equal("91000004", sent.receiverId);
+        Assert.Equal("91000005", sent.receiverId);
         Assert.Equal("tag", sent.extras["tag1"]);
-        Assert.Contains("91000002", ui.DisabledIDs);
+        Assert.Contains("91000004", ui.DisabledIDs);
+        K.IInviteFriends(0, "tag", new[] { "91000005" });
+        Assert.Equal(CONSTSTRING.KAKAO_INVITE_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_32, Box());
+        K.IInviteFriends(0, "tag", new[] { "91000004" });
+        K.IInviteFriends(0, "tag", new[] { "91000003" });
+        Assert.Equal(CONSTSTRING.KAKAO_INVITE_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_17, Box());
+        Assert.Equal(3, KakaoSettings.SentMessages.Count);
         EngineLoop.Step();
-        Assert.Equal(food + 300, Main.SaveData.Food);
-        Assert.Equal(1, TestGame.Player(10001).Invites);
+        Assert.Equal(2, TestGame.Player(10001).Invites);
 
         // Signed out, the service's own message is shown under "Kakao".
         Main.SystemFile.OnlineTime = 5;
@@ -94,32 +127,8 @@ public class KakaoTests
         Assert.True(EngineLoop.QuitRequested);
         Assert.Equal(0, Main.SystemFile.OnlineTime);
         Assert.False(K.IIsLogin);
-        K.IInviteFriends(0, "tag", new[] { "91000004" });
-        Assert.StartsWith("Kakao|Not signed in", Box());
-        Assert.Empty(EngineLoop.Errors);
-    }
-
-    [Fact]
-    public void GiftGoesOutEncodedUnlessTheFriendBlocksMessages()
-    {
-        TestGame.Start();
-        UI_Kakao ui = OpenKakaoUI();
-
-        K.Kakao_SendGiftMsg("91000003", 10003);
-        Assert.Equal(CONSTSTRING.KAKAO_GIFT_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_16, Box());
-        K.Kakao_SendGiftMsg("91000005", 10004);
-        Assert.StartsWith("Kakao|", Box());
-        Assert.Empty(Main.SaveData.KKGiftBox.PlayerID);
-        Assert.Empty(ui.DisabledIDs);
-
         K.Kakao_SendGiftMsg("91000002", 10002);
-        KakaoSentMessage sent = KakaoSettings.SentMessages.Single();
-        Assert.Equal(10002, int.Parse(Encoding.UTF8.GetString(sent.data)) ^ 584936);
-        Assert.NotEqual("10002", Encoding.UTF8.GetString(sent.data));
-        Assert.Equal(new[] { 10002 }, Main.SaveData.KKGiftBox.PlayerID);
-        Assert.Equal(new[] { "91000002" }, ui.DisabledIDs);
-        EngineLoop.Step();
-        Assert.Equal(new[] { 10001 }, TestGame.Player(10002).GiftsFrom);
+        Assert.StartsWith("Kakao|Not signed in", Box());
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -193,7 +202,6 @@ public class KakaoTests
 
         TFB_FriendInfo old = closed[1];
         UI_Kakao ui = OpenKakaoUI();
-        K.IGetInviteFriends();
         Assert.Equal(new[] { "91000004", "91000005" }, ui.SlotIDs);
         Assert.Null(old.ID);
         TFB_FriendInfo[] open = K.IFriendInvite_Info;

@@ -164,6 +164,9 @@ public class GameServer : IGameServer
             Func<GamePlayer, int> score = p => glory ? (int)p.Info.GloryScore : p.Info.PointS;
             List<GamePlayer> all = this.Data.Players.Where(p => kind == NetManage.RANK_POINTS || glory && p.Info.GloryScore > 0).OrderByDescending(score).ToList();
             return new object[] { kind, all.Take(100).Select((p, i) => this.Rank(p, i + 1, score(p))).ToArray(), all.IndexOf(me) + 1 };
+        case "010_002":
+            GamePlayer host = this.Find(p => p.UserID == (int)a[0]);
+            return host == null ? null : new object[] { new RNet_Friend { UserID = host.UserID, Map = host.Info.Map } };
         case "010_005":
             long[] ids = (long[])a[1];
             List<GamePlayer> friends = this.Data.Players.Where(p => p != me && ids.Contains(p.KakaoID)).OrderByDescending(p => p.Info.PointS).ToList();

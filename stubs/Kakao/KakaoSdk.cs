@@ -1,6 +1,7 @@
 // Stands in for the Kakao SDK's entry points: sign-in, friends, leaderboard and game messages, answered at once from KakaoSettings.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 public class KakaoResponseHandler
 {
@@ -141,10 +142,18 @@ public class KakaoLeaderboardExtension
         KakaoSettings.Answer(c, e, () =>
         {
             KakaoSettings.Contact f = KakaoSettings.S.friends.Find(x => x.userid == m.receiverId);
-            string status = f == null ? KakaoSettings.Unknown : !string.IsNullOrEmpty(f.sendError) ? f.sendError : f.messageBlocked ? KakaoSettings.Blocked : null;
+            long now = KakaoSettings.Now;
+            bool invite = m.kind == "invite";
+            KakaoSentMessage last = KakaoSettings.SentMessages.FindLast(x => x.receiverId == m.receiverId && (x.kind == "invite") == invite);
+            int interval = invite ? KakaoGameInfo.Instance.invitation_interval : KakaoGameInfo.Instance.game_message_interval;
+            string status = f == null ? KakaoSettings.Unknown
+                : KakaoSettings.SentMessages.Count(x => x.sentAt / 86400 == now / 86400) >= KakaoSettings.S.dailySendLimit ? KakaoSettings.DayLimit
+                : f.messageBlocked ? KakaoSettings.Blocked
+                : last != null && now - last.sentAt < interval ? (invite ? KakaoSettings.InviteTooSoon : KakaoSettings.MessageTooSoon)
+                : null;
             if (status == null)
             {
-                m.sentAt = KakaoSettings.Now;
+                m.sentAt = now;
                 KakaoSettings.SentMessages.Add(m);
             }
             return status;

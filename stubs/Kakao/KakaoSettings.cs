@@ -15,8 +15,9 @@ public class KakaoSentMessage
 
 public static class KakaoSettings
 {
-    // A refused send: -31 the receiver is no friend of the account, -16 the receiver blocks messages; a friend's sendError gives its own status first.
-    internal const string Unknown = "-31", Blocked = "-16", NoToken = "-401", NoAccount = "-101", NoMessage = "-2";
+    // A refused send: -31 the receiver is no friend of the account, -17 the day's sends reached dailySendLimit, -16 the receiver blocks
+    // messages, -14 a message and -32 an invite to the same friend again within gameInfo's game_message_interval or invitation_interval.
+    internal const string Unknown = "-31", DayLimit = "-17", Blocked = "-16", MessageTooSoon = "-14", InviteTooSoon = "-32", NoToken = "-401", NoAccount = "-101", NoMessage = "-2";
     public static readonly List<KakaoSentMessage> SentMessages = new List<KakaoSentMessage>();
     private static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
     private static Data data;
@@ -24,13 +25,13 @@ public static class KakaoSettings
     internal class Contact : KakaoFriends.Friend
     {
         public bool app;
-        public string sendError;
     }
 
     internal class Data
     {
         public string accessToken;
         public long tokenExpiresAt;
+        public int dailySendLimit;
         public KakaoLocalUser self;
         public KakaoGameUserInfo gameUser = new KakaoGameUserInfo();
         public List<Contact> friends = new List<Contact>();
@@ -127,6 +128,9 @@ public static class KakaoSettings
         {
         case Unknown: return "The receiver is not a friend of this account.";
         case Blocked: return "The receiver blocks messages.";
+        case DayLimit: return "Today's messages have all been sent.";
+        case MessageTooSoon: return "A message went to this friend too short a time ago.";
+        case InviteTooSoon: return "An invite went to this friend too short a time ago.";
         case NoToken: return "Not signed in, or the access token has expired.";
         case NoAccount: return "No Kakao account on this device.";
         case NoMessage: return "No such game message.";
