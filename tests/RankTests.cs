@@ -10,38 +10,72 @@ public class RankTests
     static RNet_Rank R(int id, string name, int points, int rank) { return new RNet_Rank { UserID = id, GameName = name, PointS = points, Rank = rank, Lv = 1, DragonLv = 1 }; }
     static Entry E(int id, int score, int rank) { return new Entry { ID = id, name = "P" + id, score = score, rankNumber = rank }; }
 
-    static void Glory()
+    static void Click(string path)
     {
-        Main.UIManager.ShowGameUI(UIManager.InterfaceType.EVENTRANK.UIIndex, true);
-        Main.NetManage.SendMsg_010_001(NetManage.RANK_GLORY);
-        EngineLoop.Run(2);
+        UICamera.Click(GameObject.Find(path));
+        EngineLoop.Run(3);
     }
 
+    // The glory rank, opened anew from the rank screen.
+    static void Glory()
+    {
+        Main.UIManager.CloseGameUI(UIManager.InterfaceType.EVENTRANK.UIIndex);
+        Click("UI_MenuList/Item0_0");
+        Click("UI_Rank/Btn_Glory");
+    }
+
+    // The visit request as the flows that are not here (the chat, a Kakao friend) send it.
     static void Visit(MainSceneManager.EnumVisitByUI from, int id)
     {
         Msm.visitByUI = from;
-        Msm.CatchVisitDataFromServer_And_Go_to_VisitCity(new RNet_Friend { UserID = id, Map = id == 99999 ? new RDBMap() : TestGame.Player(id).Info.Map });
+        Main.NetManage.SendMsg_010_002(id);
         EngineLoop.Run(3);
     }
 
     [Fact]
-    public void GlobalRankAnswerPlacesThePlayerOnItsPage()
+    public void PlayerOpensTheRanksTurnsPagesVisitsAFriendAndGoesHome()
     {
         TestGame.Start();
         for (int i = 0; i < 20; i++)
         {
             ((GameServer)Main.NetManage.Server).Data.Players.Add(new GamePlayer { UserID = 20000 + i, Name = "P" + i, Info = new RNet_MainInfo { Lv = 3, PointS = 1010 + 50 * i, Map = new RDBMap() } });
         }
-        Main.FightDataManager.showRank = true;
-        Msm.MainMode();
-        EngineLoop.Run(5);
-
+        Click("UI_MenuList/Item0_0");
+        UI_Rank ui = Main.UIManager.UIRank;
         Assert.Equal(25, Msm.VisitCityPlayerData.Length);
         Assert.Equal(13, Msm.Global_localPlayerRank);
-        Assert.Equal(UI_Rank.UnitTypes.Global, UI_Rank.CurrentUnitList);
-        Assert.Equal(2, Main.UIManager.UIRank.pageTotalLenth);
-        Assert.Equal(20, Main.UIManager.UIRank.Lines.Count);
-        Assert.Equal("13. Jiwoo Lv12 1500", Main.UIManager.UIRank.Lines[12]);
+        Assert.Equal(2, ui.pageTotalLenth);
+        Assert.Equal(20, ui.Lines.Count);
+        Assert.Equal("13. Jiwoo Lv12 1500", ui.Lines[12]);
+        Click("UI_Rank/Btn_NextPage");
+        Click("UI_Rank/Btn_NextPage");
+        Assert.Equal(1, ui.CurrentPage);
+        Assert.Equal("25. Taeyang Lv5 400", ui.Lines.Last());
+        Click("UI_Rank/Btn_PrevPage");
+        Click("UI_Rank/Btn_PrevPage");
+        Assert.Equal(0, ui.CurrentPage);
+
+        Click("UI_Rank/Btn_Friends");
+        Assert.Equal(new[] { "1. Minji Lv14 1800", "2. Jiwoo Lv12 1500", "3. Seojun Lv9 900" }, ui.Lines);
+        Click("UI_Rank/UnitListPanel/Row0");
+        Assert.Equal(EGameStatus.VisitCity, Main.GameStatus);
+        Assert.True(Main.SceneManager.IsVisit);
+        Assert.DoesNotContain("UI_MenuList", Open());
+        Assert.Equal(new[] { "Minji Lv14", "Dragon Lv3 1800" }, Main.UIManager.UIBackHome.Lines);
+
+        BuildEditUnit farm = Main.SceneManager.GetBuildEditUnitByNpcID(102);
+        Vector3 at = Camera.main.WorldToScreenPoint(farm.Position);
+        UICamera.Press(at);
+        UICamera.Release(at);
+        Assert.Same(farm, Msm.SelectBuilding);
+        Assert.Equal(farm.UnitID, Main.UIManager.UIHint.UnitID);
+
+        Click("UI_BackHome/Btn_BackHome");
+        Assert.Equal(EGameStatus.Main, Main.GameStatus);
+        Assert.False(Main.SceneManager.IsVisit);
+        Assert.Contains("UI_MenuList", Open());
+        Assert.Equal(new[] { "Jiwoo" }, Main.UIManager.UIBackHome.Lines);
+        Assert.Null(GameObject.Find("UI_BackHome/Btn_BackHome"));
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -123,8 +157,8 @@ public class RankTests
     {
         TestGame.Start();
         Main.SaveData.Points = 2000;
-        KakaoManage.Instance.SendIdCacheData();
-        EngineLoop.Run(2);
+        Click("UI_MenuList/Item0_0");
+        Click("UI_Rank/Btn_Friends");
         Entry[] fb = Msm.VisitCityPlayerFacebookData;
         Assert.Equal(new[] { 10001, 10002, 10003 }, fb.Select(e => e.ID));
         Assert.Equal(new long[] { 91000001, 91000002, 91000003 }, fb.Select(e => e.fb_id));
@@ -134,7 +168,6 @@ public class RankTests
 
         // The global list takes the friends' scores by ID before it is sorted.
         fb[1].score = 2700;
-        Main.UIManager.ShowGameUI(UIManager.InterfaceType.RANK.UIIndex, true);
         Main.NetManage.SendMsg_010_001(0);
         EngineLoop.Run(2);
         Assert.Equal(new[] { 10002, 10004, 10001, 10003, 10005 }, Msm.VisitCityPlayerData.Select(e => e.ID));
@@ -143,29 +176,19 @@ public class RankTests
     }
 
     [Fact]
-    public void VisitShowsTheListedPlayersCityAndTakesItsTouches()
+    public void GloryVisitTakesTheDragonLevelFromTheCityOtherListsKeepTheirs()
     {
         TestGame.Start();
-        KakaoManage.Instance.SendIdCacheData();
-        Main.UIManager.ShowGameUI(UIManager.InterfaceType.RANK.UIIndex, true);
-        Main.NetManage.SendMsg_010_001(0);
-        EngineLoop.Run(2);
+        Click("UI_MenuList/Item0_0");
+        Click("UI_Rank/Btn_Friends");
+        Glory();
         TestGame.Player(10002).Info.Map.BuildS.First(b => b.ID == 103).LV = 7;
-        UI_Rank.CurrentUnitList = UI_Rank.UnitTypes.Global;
-        Visit(MainSceneManager.EnumVisitByUI.Rank, 10002);
+        Click("UI_EventRank/UnitList/Row0");
 
         Assert.Equal(EGameStatus.VisitCity, Main.GameStatus);
-        Assert.True(Main.SceneManager.IsVisit);
-        Assert.DoesNotContain("UI_MenuList", Open());
-        Assert.Equal(7, Msm.VisitCityPlayerData.First(e => e.ID == 10002).DragonLv);
-        Assert.Equal(new[] { "Minji Lv14", "Dragon Lv7 1800" }, Main.UIManager.UIBackHome.Lines);
-
-        BuildEditUnit farm = Main.SceneManager.GetBuildEditUnitByNpcID(102);
-        Vector3 at = Camera.main.WorldToScreenPoint(farm.Position);
-        UICamera.Press(at);
-        UICamera.Release(at);
-        Assert.Same(farm, Msm.SelectBuilding);
-        Assert.Equal(farm.UnitID, Main.UIManager.UIHint.UnitID);
+        Assert.DoesNotContain("UI_EventRank", Open());
+        Assert.Equal(7, Msm.VisitCityPlayerGloriousBattleData.First(e => e.ID == 10002).DragonLv);
+        Assert.Equal(new[] { "Minji Lv14", "Dragon Lv7 300" }, Main.UIManager.UIBackHome.Lines);
 
         // From the friends' list the listed dragon level stays; from the chat its data is shown.
         Visit(MainSceneManager.EnumVisitByUI.Kakao, 10002);
@@ -178,24 +201,24 @@ public class RankTests
     }
 
     [Fact]
-    public void VisitIsCancelledForAnIdNotInTheList()
+    public void VisitIsCancelledForAnIdNotInTheListAndRefusedForAnUnknownOne()
     {
         TestGame.Start();
-        Main.UIManager.ShowGameUI(UIManager.InterfaceType.RANK.UIIndex, true);
-        Main.NetManage.SendMsg_010_001(0);
-        EngineLoop.Run(2);
-        UI_Rank.CurrentUnitList = UI_Rank.UnitTypes.Global;
-        Visit(MainSceneManager.EnumVisitByUI.Rank, 99999);
+        Click("UI_MenuList/Item0_0");
+        Click("UI_Rank/Btn_Friends");
+        Visit(MainSceneManager.EnumVisitByUI.Rank, 10004);
         Assert.Equal(EGameStatus.Main, Main.GameStatus);
         Assert.False(Main.SceneManager.IsVisit);
         Assert.DoesNotContain("UI_Logo", Open());
         Assert.Contains("UI_MenuList", Open());
         Assert.Null(Main.UIManager.UIBackHome.VisitData);
 
-        // A list that was never loaded cancels it too.
+        // The server holds no such player; a list that was never loaded cancels it too.
+        Visit(MainSceneManager.EnumVisitByUI.Rank, 99999);
         Visit(MainSceneManager.EnumVisitByUI.Glory, 10002);
         Assert.Equal(EGameStatus.Main, Main.GameStatus);
         Assert.DoesNotContain("UI_Logo", Open());
+        Assert.Null(Main.UIManager.UIBackHome.VisitData);
         Assert.Empty(EngineLoop.Errors);
     }
 }
