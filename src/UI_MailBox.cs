@@ -35,7 +35,12 @@ public class UI_MailBox : UIBase
             this.Lines.Add(string.Format("{0} x{1}", msg.senderNickName, msg.messageCount));
             this.MessageIDs.Add(msg.messageId);
         }
-        this.ShowLines("MailListPanel", this.Lines, delegate(object sender, object e) { KakaoManage.Instance.Kakao_AcceptGameMessage(false, this.MessageIDs[((UIButtonDelegate)sender).Tag]); });
+        this.ShowLines("MailListPanel", this.Lines, this.OnRowClick);
+    }
+
+    private void OnRowClick(object sender, object e)
+    {
+        KakaoManage.Instance.Kakao_AcceptGameMessage(false, this.MessageIDs[((UIButtonDelegate)sender).Tag]);
     }
 
     // An accepted gift has left KakaoManage's list: redraw from the top.

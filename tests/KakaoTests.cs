@@ -36,13 +36,6 @@ public class KakaoTests
         Assert.True(done());
     }
 
-    // A player's click on the named object, then the frames in which the answers come.
-    private static void Click(string path)
-    {
-        UICamera.Click(GameObject.Find(path));
-        EngineLoop.Run(2);
-    }
-
     [Fact]
     public void PlayerInvitesGivesGiftsAndAcceptsGameMessagesFromTheMenuBar()
     {
@@ -53,37 +46,37 @@ public class KakaoTests
         Main.SaveData.ServerTime = DateTime.UtcNow.AddHours(8);
         int food = Main.SaveData.Food;
 
-        Click("UI_MenuList/Item0_1");
+        TestGame.Click("UI_MenuList/Item0_1");
         UI_Kakao ui = Main.UIManager.UIKakao;
         Assert.Equal(new[] { "Hana", "Dohyun" }, ui.Lines);
         Assert.Equal(new[] { "Minji", "Seojun" }, ui.GiftLines);
-        Click("UI_Kakao/FriendList/Row0");
+        TestGame.Click("UI_Kakao/FriendList/Row0");
         Assert.Equal(new[] { "Hana (sent)", "Dohyun" }, ui.Lines);
         Assert.Equal(food + 300, Main.SaveData.Food);
-        Click("UI_Kakao/FriendList/Row0");
+        TestGame.Click("UI_Kakao/FriendList/Row0");
         Assert.Single(KakaoSettings.SentMessages);
 
         // The gift carries the player ID XORed; a friend who blocks messages refuses it.
-        Click("UI_Kakao/GiftList/Row0");
+        TestGame.Click("UI_Kakao/GiftList/Row0");
         KakaoSentMessage gift = KakaoSettings.SentMessages.Last();
         Assert.Equal(10002, int.Parse(Encoding.UTF8.GetString(gift.data)) ^ 584936);
         Assert.NotEqual("10002", Encoding.UTF8.GetString(gift.data));
         Assert.Equal(new[] { "Minji (sent)", "Seojun" }, ui.GiftLines);
         Assert.Equal(new[] { 10002 }, Main.SaveData.KKGiftBox.PlayerID);
         Assert.Equal(new[] { 10001 }, TestGame.Player(10002).GiftsFrom);
-        Click("UI_Kakao/GiftList/Row1");
+        TestGame.Click("UI_Kakao/GiftList/Row1");
         Assert.Equal(CONSTSTRING.KAKAO_GIFT_MSG_TITLE + "|" + CONSTSTRING.KAKAO_ERROR_MSG_16, Box());
-        Click("UI_MessageBox/Pnl_MB/Btn_OK");
+        TestGame.Click("UI_MessageBox/Pnl_MB/Btn_OK");
 
         // Only fresh messages are listed; the stale one is accepted away.
-        Click("UI_MenuList/Item0_2");
+        TestGame.Click("UI_MenuList/Item0_2");
         UI_MailBox mail = Main.UIManager.UIMailBox;
         Assert.Equal(new[] { "Minji x1", "Seojun x2" }, mail.Lines);
         Assert.Equal(10002, K.GiftMessage_Dic["KM-1001"].GameID);
         Assert.False(KakaoGameMessages.Instance.gameMessages.ContainsKey("KM-1002"));
-        Click("UI_MailBox/MailListPanel/Row0");
+        TestGame.Click("UI_MailBox/MailListPanel/Row0");
         Assert.Equal(new[] { "Seojun x2" }, mail.Lines);
-        Click("UI_MailBox/Btn_AcceptAll");
+        TestGame.Click("UI_MailBox/Btn_AcceptAll");
         Assert.Empty(K.GiftMessage_Dic);
         Assert.Empty(mail.Lines);
         RunUntil(() => K.SelfInfo.Avatar != null);

@@ -10,18 +10,12 @@ public class RankTests
     static RNet_Rank R(int id, string name, int points, int rank) { return new RNet_Rank { UserID = id, GameName = name, PointS = points, Rank = rank, Lv = 1, DragonLv = 1 }; }
     static Entry E(int id, int score, int rank) { return new Entry { ID = id, name = "P" + id, score = score, rankNumber = rank }; }
 
-    static void Click(string path)
-    {
-        UICamera.Click(GameObject.Find(path));
-        EngineLoop.Run(3);
-    }
-
     // The glory rank, opened anew from the rank screen.
     static void Glory()
     {
         Main.UIManager.CloseGameUI(UIManager.InterfaceType.EVENTRANK.UIIndex);
-        Click("UI_MenuList/Item0_0");
-        Click("UI_Rank/Btn_Glory");
+        TestGame.Click("UI_MenuList/Item0_0");
+        TestGame.Click("UI_Rank/Btn_Glory");
     }
 
     // The visit request as the flows that are not here (the chat, a Kakao friend) send it.
@@ -40,24 +34,24 @@ public class RankTests
         {
             ((GameServer)Main.NetManage.Server).Data.Players.Add(new GamePlayer { UserID = 20000 + i, Name = "P" + i, Info = new RNet_MainInfo { Lv = 3, PointS = 1010 + 50 * i, Map = new RDBMap() } });
         }
-        Click("UI_MenuList/Item0_0");
+        TestGame.Click("UI_MenuList/Item0_0");
         UI_Rank ui = Main.UIManager.UIRank;
         Assert.Equal(25, Msm.VisitCityPlayerData.Length);
         Assert.Equal(13, Msm.Global_localPlayerRank);
         Assert.Equal(2, ui.pageTotalLenth);
         Assert.Equal(20, ui.Lines.Count);
         Assert.Equal("13. Jiwoo Lv12 1500", ui.Lines[12]);
-        Click("UI_Rank/Btn_NextPage");
-        Click("UI_Rank/Btn_NextPage");
+        TestGame.Click("UI_Rank/Btn_NextPage");
+        TestGame.Click("UI_Rank/Btn_NextPage");
         Assert.Equal(1, ui.CurrentPage);
         Assert.Equal("25. Taeyang Lv5 400", ui.Lines.Last());
-        Click("UI_Rank/Btn_PrevPage");
-        Click("UI_Rank/Btn_PrevPage");
+        TestGame.Click("UI_Rank/Btn_PrevPage");
+        TestGame.Click("UI_Rank/Btn_PrevPage");
         Assert.Equal(0, ui.CurrentPage);
 
-        Click("UI_Rank/Btn_Friends");
+        TestGame.Click("UI_Rank/Btn_Friends");
         Assert.Equal(new[] { "1. Minji Lv14 1800", "2. Jiwoo Lv12 1500", "3. Seojun Lv9 900" }, ui.Lines);
-        Click("UI_Rank/UnitListPanel/Row0");
+        TestGame.Click("UI_Rank/UnitListPanel/Row0");
         Assert.Equal(EGameStatus.VisitCity, Main.GameStatus);
         Assert.True(Main.SceneManager.IsVisit);
         Assert.DoesNotContain("UI_MenuList", Open());
@@ -70,7 +64,7 @@ public class RankTests
         Assert.Same(farm, Msm.SelectBuilding);
         Assert.Equal(farm.UnitID, Main.UIManager.UIHint.UnitID);
 
-        Click("UI_BackHome/Btn_BackHome");
+        TestGame.Click("UI_BackHome/Btn_BackHome");
         Assert.Equal(EGameStatus.Main, Main.GameStatus);
         Assert.False(Main.SceneManager.IsVisit);
         Assert.Contains("UI_MenuList", Open());
@@ -157,8 +151,8 @@ public class RankTests
     {
         TestGame.Start();
         Main.SaveData.Points = 2000;
-        Click("UI_MenuList/Item0_0");
-        Click("UI_Rank/Btn_Friends");
+        TestGame.Click("UI_MenuList/Item0_0");
+        TestGame.Click("UI_Rank/Btn_Friends");
         Entry[] fb = Msm.VisitCityPlayerFacebookData;
         Assert.Equal(new[] { 10001, 10002, 10003 }, fb.Select(e => e.ID));
         Assert.Equal(new long[] { 91000001, 91000002, 91000003 }, fb.Select(e => e.fb_id));
@@ -179,11 +173,11 @@ public class RankTests
     public void GloryVisitTakesTheDragonLevelFromTheCityOtherListsKeepTheirs()
     {
         TestGame.Start();
-        Click("UI_MenuList/Item0_0");
-        Click("UI_Rank/Btn_Friends");
+        TestGame.Click("UI_MenuList/Item0_0");
+        TestGame.Click("UI_Rank/Btn_Friends");
         Glory();
         TestGame.Player(10002).Info.Map.BuildS.First(b => b.ID == 103).LV = 7;
-        Click("UI_EventRank/UnitList/Row0");
+        TestGame.Click("UI_EventRank/UnitList/Row0");
 
         Assert.Equal(EGameStatus.VisitCity, Main.GameStatus);
         Assert.DoesNotContain("UI_EventRank", Open());
@@ -204,8 +198,8 @@ public class RankTests
     public void VisitIsCancelledForAnIdNotInTheListAndRefusedForAnUnknownOne()
     {
         TestGame.Start();
-        Click("UI_MenuList/Item0_0");
-        Click("UI_Rank/Btn_Friends");
+        TestGame.Click("UI_MenuList/Item0_0");
+        TestGame.Click("UI_Rank/Btn_Friends");
         Visit(MainSceneManager.EnumVisitByUI.Rank, 10004);
         Assert.Equal(EGameStatus.Main, Main.GameStatus);
         Assert.False(Main.SceneManager.IsVisit);

@@ -41,6 +41,13 @@ public static class TestGame
         }
     }
 
+    // A player's click on the named object, then the frames in which the answers come.
+    public static void Click(string path)
+    {
+        UICamera.Click(GameObject.Find(path));
+        EngineLoop.Run(3);
+    }
+
     // The server stand-in's record of a player.
     public static GamePlayer Player(int id)
     {
