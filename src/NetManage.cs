@@ -128,7 +128,7 @@ public class NetManage : MobileNetBase
         this.Send("255_001", save);
     }
 
-    // The reward comes as amounts; the save takes it as new totals.
+    // The reward comes as amounts; the save takes it as new totals, and the resource bar shows them.
     private void Reward(RNet_SimpleReward r)
     {
         PlayerData pd = Main.SaveData;
@@ -138,6 +138,7 @@ public class NetManage : MobileNetBase
             total.ItemNum[i] = r.ItemID[i] < pd.ItemS.Quant.Length ? (byte)Math.Min(pd.ItemS.Quant[r.ItemID[i]] + r.ItemNum[i], byte.MaxValue) : (byte)0;
         }
         pd.GetSimpleReward(total);
+        GlobalFunction.ReFreshMainUI(false);
     }
 
     // The city after sign-in: entered, then the announcement is shown.

@@ -25,8 +25,7 @@ public class UI_EventRank : UIBase
         CurrentUnitTypes = type;
         this.CurrentPage = 0;
         MainSceneManager.VisitCityPlayerDataBase[] data = Main.MainSceneManager.VisitCityPlayerGloriousBattleData;
-        // A missing list still shows one page.
-        this.pageTotalLenth = data == null ? 1 : (data.Length + MainSceneManager.ONEPAGE_20CONTENTS - 1) / MainSceneManager.ONEPAGE_20CONTENTS;
+        MainSceneManager.RankUseFunction.Inst.setEventPageLength(ref data);
         this.Invaild_function();
     }
 

@@ -70,9 +70,9 @@ public class UI_Rank : UIBase
     {
         CurrentUnitList = type;
         this.CurrentPage = 0;
-        MainSceneManager.VisitCityPlayerDataBase[] data = this.Data;
-        int len = data == null ? 0 : data.Length;
-        this.pageTotalLenth = (len + MainSceneManager.ONEPAGE_20CONTENTS - 1) / MainSceneManager.ONEPAGE_20CONTENTS;
+        // A list not held yet has no pages.
+        MainSceneManager.VisitCityPlayerDataBase[] data = this.Data ?? new MainSceneManager.VisitCityPlayerDataBase[0];
+        MainSceneManager.RankUseFunction.Inst.setPageLength(ref data);
         this.UnitListPanel_DraggablePanel.ResetPosition();
         this.Invaild_function();
     }

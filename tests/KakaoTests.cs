@@ -44,7 +44,6 @@ public class KakaoTests
         Assert.Equal(new[] { "Minji", "Seojun" }, K.IFriendInApp_Info.Select(f => f.Name));
         // The server stand-in's clock is pinned; the Kakao stand-in's messages are dated from the real clock.
         Main.SaveData.ServerTime = DateTime.UtcNow.AddHours(8);
-        int food = Main.SaveData.Food;
 
         TestGame.Click("UI_MenuList/Item0_1");
         UI_Kakao ui = Main.UIManager.UIKakao;
@@ -52,7 +51,9 @@ public class KakaoTests
         Assert.Equal(new[] { "Minji", "Seojun" }, ui.GiftLines);
         TestGame.Click("UI_Kakao/FriendList/Row0");
         Assert.Equal(new[] { "Hana (sent)", "Dohyun" }, ui.Lines);
-        Assert.Equal(food + 300, Main.SaveData.Food);
+        // The invite's reward is shown in the resource bar.
+        Assert.Equal("8300/25000", GameObject.Find("UI_Resource/Lbl_Food").GetComponent<UILabel>().text);
+        Assert.Equal("6300/20000", GameObject.Find("UI_Resource/Lbl_Stone").GetComponent<UILabel>().text);
         TestGame.Click("UI_Kakao/FriendList/Row0");
         Assert.Single(KakaoSettings.SentMessages);
 
