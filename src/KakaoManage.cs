@@ -531,12 +531,12 @@ public class KakaoManage : IGameReStart, SocialInterface
 		list2.Add(item);
 		this.FriendInAppInfo = list2.ToArray();
 		list2.Clear();
+		// The dictionary is rebuilt to match the kept list; a repeated ID keeps its last entry.
+		this.FriendInAppInfo_Dic.Clear();
 		for (int k = 0; k < this.FriendInAppInfo.Length; k++)
 		{
 			long key = this.FriendInAppInfo[k].ID.ToLong();
-			// Dictionary.Add throws on a key already present, so every kept ID, including self,
-			// must be new to FriendInAppInfo_Dic.
-			this.FriendInAppInfo_Dic.Add(key, this.FriendInAppInfo[k]);
+			this.FriendInAppInfo_Dic[key] = this.FriendInAppInfo[k];
 		}
 	}
 
@@ -830,7 +830,7 @@ public class KakaoManage : IGameReStart, SocialInterface
 		this.showAlertErrorMessage(status, message);
 		// Buttons are disabled on failure too, so a failed invite cannot be retried from the same
 		// list.
-		for (int i = 0; i < this.tempKakaoIdAry.Length; i++)
+		for (int i = 0; this.tempKakaoIdAry != null && i < this.tempKakaoIdAry.Length; i++)
 		{
 			Main.UIManager.UIKakao.DisableBtn(this.tempKakaoIdAry[i]);
 		}

@@ -275,7 +275,9 @@ public class MainSceneManager : IGameReStart
                     if (OldSkillLaunchData[i].ID == _SkillLaunchData[i].ID) continue;
                     NeedUpdate = true;
                 }
-                for (int i = 0; i < OldSkillLaunchData.Length && i < _SkillLaunchData.Length; i++)
+                // A changed ID already asks for the update; the level check below runs only when
+                // every ID is the same.
+                for (int i = 0; !NeedUpdate && i < OldSkillLaunchData.Length && i < _SkillLaunchData.Length; i++)
                 {
                     NeedUpdate = true;
                     if (OldSkillLaunchData[i].Index == ((ushort) 1) ||
@@ -1046,7 +1048,9 @@ public class MainSceneManager : IGameReStart
 							int tmpA = RankData[k].rankNumber;
 							RankData[k].rankNumber = RankData[j].rankNumber;
 							RankData[j].rankNumber = tmpA;
-							Main.MainSceneManager.localPlayerRank = RankData[j].rankNumber;
+							// The player's rank changes only when the target passes the player.
+							if (RankData[k].ID == Main.SaveData.PlayerID)
+								Main.MainSceneManager.localPlayerRank = RankData[k].rankNumber;
 						}
 						else
 						{
@@ -1330,9 +1334,9 @@ public class MainSceneManager : IGameReStart
                 }
             }
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
-            
+            UnityEngine.Debug.Log(e);
         }
 
         return true;
@@ -1512,9 +1516,9 @@ public class MainSceneManager : IGameReStart
                 }
             }
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
-            
+            UnityEngine.Debug.Log(e);
         }
 
         return true;

@@ -861,7 +861,7 @@ public class PlayerData : IMobileNetInfo, IGameReStart
     /// <param name="ID">科技樹ID</param>
     public void SetTechTreeOpen(int ID)
     {
-        _Save.Mission.SetPass(ID, true);
+        RDBFlagS.SetBit(ref _Save.Tech_Tree.Open, ID, true);
     }
 
     #endregion
@@ -1220,14 +1220,14 @@ public class PlayerData : IMobileNetInfo, IGameReStart
             {
                 case 8:
                     #region 取得兵種
-                    if (UI_MailBox.GetResearchItemId > 500)
+                    // The reduced ID is kept apart, so later entries in this same call look up the
+                    // same troop item.
+                    int troopID = UI_MailBox.GetResearchItemId;
+                    if (troopID > 500)
                     {
-                        // The reduced ID is stored back into UI_MailBox.GetResearchItemId, so
-                        // later entries in this same call use the reduced ID, both for the table
-                        // lookup and the grant.
-                        UI_MailBox.GetResearchItemId -= 500;
+                        troopID -= 500;
                     }
-                    TroopS.AddTroopQuant(UI_MailBox.GetResearchItemId, GlobalFunction.Int_To_Byte(ResearchItem.Num[i]));
+                    TroopS.AddTroopQuant(troopID, GlobalFunction.Int_To_Byte(ResearchItem.Num[i]));
                     #endregion
                     break;
                 case 9:

@@ -377,15 +377,16 @@ public class RenderLight : RenderContral {
 					tmpStartPos += new Vector3(0, -1, 0) * MoveLength;
 					break;
 				case 4: // 右上
-					tmpStartPos += new Vector3(-1, 1, 0) * MoveLength;
-					break;
-				case 5: // 右下
 					tmpStartPos += new Vector3(1, 1, 0) * MoveLength;
 					break;
-				case 6: // 左上
-					tmpStartPos += new Vector3(-1, -1, 0) * MoveLength;
+				case 5: // 右下
+					tmpStartPos += new Vector3(1, -1, 0) * MoveLength;
 					break;
-				case 8:
+				case 6: // 左上
+					tmpStartPos += new Vector3(-1, 1, 0) * MoveLength;
+					break;
+				case 7: // 左下
+					tmpStartPos += new Vector3(-1, -1, 0) * MoveLength;
 					break;
 				}
 				_TargetPos = tmpStartPos;

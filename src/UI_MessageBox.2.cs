@@ -480,6 +480,10 @@ public partial class UI_MessageBox : UIBase
 
         Btn_Boost_Lbl.text = string.Empty;
         OK_Event_Queue.Enqueue(okDelegate);
+        if (cancelDelegate != null)
+        {
+            this.Cancel_Event += cancelDelegate;
+        }
 
         Btn_Boost.gameObject.SetActive(false);
         Btn_Back.gameObject.SetActive(false);

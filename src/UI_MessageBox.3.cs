@@ -111,7 +111,7 @@ public partial class UI_MessageBox
 				// Two components share this name and are told apart by type. The button delegate
 				// is the one that gets the click handler.
 				case  "Sprite_ChooseSkill_BG":
-					if (monoBehaviour is UIDragPanelContents)
+					if (monoBehaviour is UISprite)
 					{
 						this.Sprite_ChooseSkill_BG = (monoBehaviour as UISprite);
 					}
@@ -223,8 +223,11 @@ public partial class UI_MessageBox
 			}
 			break;
 		case UI_MessageBox.BoostKind.TroopTraining:
-			this.Btn_Boost_Num.text = Main.UIManager.UITroop.BoostTrainMoney.ToString();
-			GlobalFunction.SetSprite(this.SSprite_BuyStoneIcon, "ICON_009", string.Empty);
+			if (Main.UIManager.UITroop != null)
+			{
+				this.Btn_Boost_Num.text = Main.UIManager.UITroop.BoostTrainMoney.ToString();
+				GlobalFunction.SetSprite(this.SSprite_BuyStoneIcon, "ICON_009", string.Empty);
+			}
 			break;
 		case UI_MessageBox.BoostKind.BuidingUpgradeOrTechUnlock:
 			if (Main.UIManager.UILvupDetail != null)

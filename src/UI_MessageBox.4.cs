@@ -165,7 +165,7 @@ public partial class UI_MessageBox : UIBase
 						this.Sprite_ChooseSkill_Icon = (monoBehaviour as UISprite);
 						break;
 					case "Sprite_ChooseSkill_BG":
-						if (monoBehaviour is UIDragPanelContents)
+						if (monoBehaviour is UISprite)
 						{
 							this.Sprite_ChooseSkill_BG = (monoBehaviour as UISprite);
 						}

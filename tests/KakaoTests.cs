@@ -180,6 +180,11 @@ public class KakaoTests
         Assert.NotNull(Main.MainSceneManager.VisitCityPlayerFacebookData);
         K.SendIdCacheData();
         Assert.False(Main.NetManage.IsBusy);
+
+        // A second pass starts from the kept list, which now holds self too.
+        K.IDelInAppFriends_NotInRank(new long[] { 91000001 });
+        Assert.Equal(new[] { "Jiwoo", "Jiwoo" }, K.IFriendInApp_Info.Select(f => f.Name));
+        Assert.Equal(new long[] { 91000001 }, K.IFriendInApp_Dic.Keys);
         Assert.Empty(EngineLoop.Errors);
     }
 

@@ -184,6 +184,16 @@ public class LightTests
         Steps(5);
         Assert.Equal(start, restart.Position);
         Assert.Equal(new[] { 0, 1, 0, 1 }, calls);
+
+        // Moved by direction: 4 up-right, 5 down-right, 6 up-left, 7 down-left.
+        int[,] signs = { { 1, 1 }, { 1, -1 }, { -1, 1 }, { -1, -1 } };
+        for (byte dir = 4; dir <= 7; dir++)
+        {
+            RenderLight moved = Main.RenderManager.ShowLightObject(4, 2, 1, target, start, null, parent);
+            moved.SetMovePosition(dir, 100, start, 2);
+            Steps(1);
+            Assert.Equal((signs[dir - 4, 0], signs[dir - 4, 1]), (System.Math.Sign(moved.Position.x - start.x), System.Math.Sign(moved.Position.y - start.y)));
+        }
         Assert.Empty(EngineLoop.Errors);
     }
 

@@ -215,6 +215,13 @@ public class MainCityTests
         MainSceneManager.SkillLaunchDataBase[] fewer = MainSceneManager.SkillLaunchData;
         Assert.Equal(new ushort[] { 300, 3 }, fewer.Select(s => s.ID));
         Assert.Equal(new byte[] { 2, 0 }, fewer.Select(s => s.Index));
+
+        // Another coin in the same place: the new ID is listed and the dragon keeps its slot.
+        Save.CoinBag.CoinS[3].Lv = 0;
+        Save.CoinBag.CoinS[4].Lv = 1;
+        MainSceneManager.SkillLaunchDataBase[] other = MainSceneManager.SkillLaunchData;
+        Assert.Equal(new ushort[] { 300, 4 }, other.Select(s => s.ID));
+        Assert.Equal(new byte[] { 2, 0 }, other.Select(s => s.Index));
     }
 
     [Fact]

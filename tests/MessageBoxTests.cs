@@ -93,6 +93,12 @@ public class MessageBoxTests
         Click("Pnl_MB3/Btn_Cancel3");
         Assert.Equal(new[] { "a", "b", "c", "d" }, runs);
         Assert.False(Box.Opened);
+
+        Main.UIManager.ShowGameUI(UIManager.InterfaceType.MESSAGEBOX.UIIndex, true);
+        Box.Setup("T", "M", null, () => runs.Add("e"), true);
+        Click("Pnl_MB/Btn_Cancel");
+        Assert.Equal(new[] { "a", "b", "c", "d", "e" }, runs);
+        Assert.False(Box.Opened);
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -114,6 +120,13 @@ public class MessageBoxTests
         Click("Pnl_MB/Btn_Back");
         Assert.Equal(1, backs);
         Assert.False(Box.Opened);
+
+        // Early training shows as free, even before the troop screen exists.
+        Main.UIManager.ShowGameUI(UIManager.InterfaceType.MESSAGEBOX.UIIndex, true);
+        Box.Setup(UI_MessageBox.BoostKind.TroopTraining, "T", "M", "1", "7", null, null);
+        EngineLoop.Run(2);
+        Assert.Equal("免費", Box.Btn_Boost_Num.text);
+        Assert.Empty(EngineLoop.Errors);
 
         Main.UIManager.ShowGameUI(UIManager.InterfaceType.BARRACKSLIST.UIIndex, false);
         Main.UIManager.UITroop.UpgradeEndTime = GlobalFunction.ServerDateTime.AddMinutes(5);

@@ -288,5 +288,9 @@ public class PlayerDataTests
         Assert.False(pd.MissionPassed(3));
         Assert.False(pd.FlagS.GetFlag_Infinity(EventTree.Event_Flag.Serial3_Building_Slot));
         Assert.Same(info.GeneralBag, pd.GeneralBag);
+        pd.SetTechTreeOpen(4);
+        Assert.True(pd.IsTechTreeOpend(4));
+        Assert.False(info.Tech_Tree.Opened(4));
+        Assert.False(pd.MissionPassed(4));
     }
 }

@@ -143,6 +143,17 @@ public class RankTests
         MainSceneManager.RankUseFunction.Inst.SortRankData(ref other, 5000, 1);
         Assert.Equal(1400, other[0].score);
         Assert.Equal(9, other[0].rankNumber);
+        // A challenge target that passes only others leaves the player's rank; passing the player moves it down.
+        Main.UIManager.ShowGameUI(UIManager.InterfaceType.CHALLENGE.UIIndex, false);
+        Main.UIManager.UIChallenge.targetID = 7;
+        Entry[] three = { E(10001, 3000, 1), E(8, 2000, 2), E(7, 1000, 3) };
+        Msm.localPlayerRank = 1;
+        MainSceneManager.RankUseFunction.Inst.SortRankData(ref three, 2500, 3);
+        Assert.Equal(new[] { 10001, 7, 8 }, three.Select(e => e.ID));
+        Assert.Equal(1, Msm.localPlayerRank);
+        MainSceneManager.RankUseFunction.Inst.SortRankData(ref three, 3500, 2);
+        Assert.Equal(new[] { 1, 2, 3 }, three.Select(e => e.rankNumber));
+        Assert.Equal(2, Msm.localPlayerRank);
         Assert.Empty(EngineLoop.Errors);
     }
 
